@@ -1,0 +1,165 @@
+using System;
+namespace Cyvino.Passer.Macro.Text
+{
+	public class TextToSpaceMacro : IMacro
+	{
+		public string Id()
+		{
+			return "Cyvino.Passer.Macro.Text.ToSpace";
+		}
+
+		public MacroType Type()
+		{
+			return MacroType.CutOutText;
+		}
+
+		public bool Init()
+		{
+			return true;
+		}
+
+		public string Name()
+		{
+			return "TextToSpace";
+		}
+
+		public string Summary()
+		{
+			return "タブをスペースに変換します";
+		}
+
+		public string Description()
+		{
+			return "引数：0～1個(タブ⇔スペースの文字数、デフォルトは4)" + System.Environment.NewLine +
+			System.Environment.NewLine +
+			"クリップボード、または選択されたテキストの" + System.Environment.NewLine +
+			"タブをスペースに変換します";
+		}
+
+		public bool Test()
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// str must not be null; the result goes to subscribers synchronously.
+		/// </summary>
+		public void ExecuteAsync(string str, string[] args)
+		{
+			int tabWidth = 4;
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+
+			if (args != null && args.Length > 0)
+			{
+				if (!int.TryParse(args[0], out tabWidth))
+				{
+					// TryParse leaves 0 on failure, so the default is restored.
+					tabWidth = 4;
+				}
+			}
+
+			// \r\n を除去するだけのいい加減厨設計
+			string buf = str.Replace("\r", "");
+
+			int lineLength = 0;
+			int c = 0;
+
+			foreach (string line in buf.Split('\n'))
+			{
+				lineLength = line.Length;
+				// c is the number of columns left to the next tab stop, reset for every line.
+				c = tabWidth;
+
+				for (int i = 0; i < lineLength; i++)
+				{
+					char currentChar  = line[i];
+
+					if (currentChar == ' ')
+					{
+						//半角スペースが来ても特別な事はしない
+						sb.Append(' ');
+
+						c--;
+						if (c == 0)
+						{
+							c = tabWidth;
+						}
+					}
+					else if (currentChar == '\t')
+					{
+						// With width 4, a space then a tab yields four spaces, not five.
+						for(; c > 0; c--)
+						{
+							sb.Append(' ');
+						}
+
+						c = tabWidth;
+					}
+					else //処理終了
+					{
+						// The first non-blank character ends conversion; later tabs are copied
+						// unchanged.
+						sb.Append(line.Substring(i));
+
+						break;
+					}
+				} //i
+
+				sb.Append(System.Environment.NewLine);
+			} //line
+
+			// Drops the final CRLF, so input "a\n" returns "a\r\n". Split always gives at least
+			// one element, so there are always two characters to remove.
+			string packedStr = sb.Remove(sb.Length - 2, 2).ToString();
+
+			if (this.macroCompleted != null)
+			{
+				this.macroCompleted(packedStr);
+			}
+		}
+
+		private MacroEventHandler macroCompleted;
+		/// <summary>
+		/// The compare-exchange retries until no other thread changed the field in between, so
+		/// concurrent subscriptions are not lost.
+		/// </summary>
+		private event MacroEventHandler macroCompletedEvent
+		{
+			add
+			{
+				MacroEventHandler macroEventHandler = this.macroCompleted;
+				MacroEventHandler macroEventHandler2;
+				do
+				{
+					macroEventHandler2 = macroEventHandler;
+					MacroEventHandler value2 = (MacroEventHandler)System.Delegate.Combine(macroEventHandler2, value);
+					macroEventHandler = System.Threading.Interlocked.CompareExchange<MacroEventHandler>(ref this.macroCompleted, value2, macroEventHandler2);
+				}
+                while (macroEventHandler != macroEventHandler2);
+			}
+			remove
+			{
+				MacroEventHandler macroEventHandler = this.macroCompleted;
+				MacroEventHandler macroEventHandler2;
+				do
+				{
+					macroEventHandler2 = macroEventHandler;
+					MacroEventHandler value2 = (MacroEventHandler)System.Delegate.Remove(macroEventHandler2, value);
+					macroEventHandler = System.Threading.Interlocked.CompareExchange<MacroEventHandler>(ref this.macroCompleted, value2, macroEventHandler2);
+				}
+                while (macroEventHandler != macroEventHandler2);
+			}
+		}
+		event MacroEventHandler IMacro.OnMacroCompleted
+		{
+			add
+			{
+				this.macroCompletedEvent += value;
+			}
+			remove
+			{
+				this.macroCompletedEvent -= value;
+			}
+		}
+	}
+}
