@@ -58,6 +58,42 @@ namespace Cyvino.Passer
         }
     }
     /// <summary>
+    /// 検索エンジンの情報を格納するクラス
+    /// </summary>
+    public class EngineInfo
+    {
+        /// <summary>
+        /// 4 文字の ID。アイコンのファイル名 (engine\Id) にもなる
+        /// </summary>
+        public string Id;
+        public string Name;
+        public string Url;
+        /// <summary>
+        /// %s を検索語に置き換える
+        /// </summary>
+        public string SearchUrl;
+        public string SuggestUrl;
+        /// <summary>
+        /// UTF-8, Shift_JIS, EUC-JP
+        /// </summary>
+        public string Encoding;
+        public string Display;
+        public int Shortcut;
+        /// <summary>
+        /// 0 はコマンドランチャー、1 はファイル検索、2 は Web 検索
+        /// </summary>
+        public int Type;
+        public Image IconImage;
+        public bool IconChanged;
+        public bool Removed;
+        /// <summary>
+        /// 検索エンジンの情報を格納するクラスのコンストラクタ
+        /// </summary>
+        public EngineInfo()
+        {
+        }
+    }
+    /// <summary>
     /// キー押下などの情報を格納するクラス
     /// </summary>
     public class KeyRecordInfo

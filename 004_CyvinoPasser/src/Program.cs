@@ -70,6 +70,7 @@ namespace Cyvino.Passer
 
         #region IME
         public static ImeLanguage Ime = new ImeLanguage();
+        public static GlobalHook ghook = new GlobalHook();
         #endregion
 
         #region Macro
@@ -2319,7 +2320,7 @@ namespace Cyvino.Passer
         static void Main()
         {
             // プラットフォームが Windows 以外
-            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT && Environment.OSVersion.Platform != PlatformID.Unix)
             {
                 MessageBox.Show("動作対象外のOSです", "Passer");
                 Application.Exit();

@@ -4,9 +4,9 @@ namespace Cyvino.Passer.Macro.Text
 	using System.Text;
 	
 	/// <summary>
-	/// TextToZenkaku Text Macro
+	/// TextToHankaku Text Macro
 	/// </summary>
-	public class TextToZenkakuMacro : IMacro
+	public class TextToHankakuMacro : IMacro
 	{
 		private MacroEventHandler macroCompletedEvent = null;
 		event MacroEventHandler IMacro.OnMacroCompleted
@@ -19,7 +19,7 @@ namespace Cyvino.Passer.Macro.Text
 			}
 		}
 		
-		public TextToZenkakuMacro()
+		public TextToHankakuMacro()
 		{
 		}
 
@@ -29,7 +29,7 @@ namespace Cyvino.Passer.Macro.Text
 		/// <returns>ID</returns>
 		public string Id()
 		{
-			return "Cyvino.Passer.Macro.Text.ToZenkaku";
+			return "Cyvino.Passer.Macro.Text.ToHankaku";
 		}
 		
 		/// <summary>
@@ -38,7 +38,7 @@ namespace Cyvino.Passer.Macro.Text
 		/// <returns>Type</returns>
 		public MacroType Type()
 		{
-			return MacroType.Text;
+			return MacroType.CutOutText;
 		}
 		
 		/// <summary>
@@ -56,7 +56,7 @@ namespace Cyvino.Passer.Macro.Text
 		/// <returns>Name</returns>
 		public string Name()
 		{
-			return "TextToZenkaku";
+			return "TextToHankaku";
 		}
 		
 		/// <summary>
@@ -65,7 +65,7 @@ namespace Cyvino.Passer.Macro.Text
 		/// <returns>Summary</returns>
 		public string Summary()
 		{
-			return "半角文字を全角に変換します";
+			return "全角文字を半角に変換します";
 		}
 		
 		/// <summary>
@@ -78,9 +78,9 @@ namespace Cyvino.Passer.Macro.Text
 			sb.Append("引数：なし").Append(Environment.NewLine)
 				.Append(Environment.NewLine)
 				.Append("クリップボード、または選択されたテキストの").Append(Environment.NewLine)
-				.Append("半角文字を全角に変換します").Append(Environment.NewLine)
+				.Append("全角文字を半角に変換します").Append(Environment.NewLine)
 				.Append(Environment.NewLine)
-				.Append("ｱｲｳABCabc#$%　⇒　アイウＡＢＣａｂｃ＃＄％");
+				.Append("アイウＡＢＣａｂｃ＃＄％　⇒　ｱｲｳABCabc#$%");
 			return sb.ToString();
 		}
 		
@@ -92,7 +92,7 @@ namespace Cyvino.Passer.Macro.Text
 		{
 			return true;
 		}
-		
+
 		/// <summary>
 		/// execute Macro
 		/// </summary>
@@ -103,9 +103,9 @@ namespace Cyvino.Passer.Macro.Text
 			// A null or empty input yields an empty string rather than a call into StrConv.
 			var ret = "";
 			if (!string.IsNullOrEmpty(str)) {
-				// Wide converts half-width letters, digits, symbols and katakana to full-width, as
-				// in "ｱｲｳ" becoming "アイウ". Locale 0 selects the current system locale.
-				ret = Microsoft.VisualBasic.Strings.StrConv(str, Microsoft.VisualBasic.VbStrConv.Wide, 0);
+				// Narrow converts full-width letters, digits, symbols and katakana to half-width,
+				// as in "アイウ" becoming "ｱｲｳ". Locale 0 selects the current system locale.
+				ret = Microsoft.VisualBasic.Strings.StrConv(str, Microsoft.VisualBasic.VbStrConv.Narrow, 0);
 			}
 			// The event is raised even when the result is empty, so a listener always gets a
 			// reply.

@@ -4,9 +4,9 @@ namespace Cyvino.Passer.Macro.Text
 	using System.Text;
 	
 	/// <summary>
-	/// TextToHankaku Text Macro
+	/// TextToUpper Text Macro
 	/// </summary>
-	public class TextToHankakuMacro : IMacro
+	public class TextToUpperMacro : IMacro
 	{
 		private MacroEventHandler macroCompletedEvent = null;
 		event MacroEventHandler IMacro.OnMacroCompleted
@@ -19,17 +19,17 @@ namespace Cyvino.Passer.Macro.Text
 			}
 		}
 		
-		public TextToHankakuMacro()
+		public TextToUpperMacro()
 		{
 		}
-
+		
 		/// <summary>
 		/// Get ID
 		/// </summary>
 		/// <returns>ID</returns>
 		public string Id()
 		{
-			return "Cyvino.Passer.Macro.Text.ToHankaku";
+			return "Cyvino.Passer.Macro.Text.ToUpper";
 		}
 		
 		/// <summary>
@@ -38,7 +38,7 @@ namespace Cyvino.Passer.Macro.Text
 		/// <returns>Type</returns>
 		public MacroType Type()
 		{
-			return MacroType.Text;
+			return MacroType.CutOutText;
 		}
 		
 		/// <summary>
@@ -56,7 +56,7 @@ namespace Cyvino.Passer.Macro.Text
 		/// <returns>Name</returns>
 		public string Name()
 		{
-			return "TextToHankaku";
+			return "TextToUpper";
 		}
 		
 		/// <summary>
@@ -65,7 +65,7 @@ namespace Cyvino.Passer.Macro.Text
 		/// <returns>Summary</returns>
 		public string Summary()
 		{
-			return "全角文字を半角に変換します";
+			return "アルファベットの小文字を大文字に変換します";
 		}
 		
 		/// <summary>
@@ -78,9 +78,9 @@ namespace Cyvino.Passer.Macro.Text
 			sb.Append("引数：なし").Append(Environment.NewLine)
 				.Append(Environment.NewLine)
 				.Append("クリップボード、または選択されたテキストの").Append(Environment.NewLine)
-				.Append("全角文字を半角に変換します").Append(Environment.NewLine)
+				.Append("小文字を大文字に変換します").Append(Environment.NewLine)
 				.Append(Environment.NewLine)
-				.Append("アイウＡＢＣａｂｃ＃＄％　⇒　ｱｲｳABCabc#$%");
+				.Append("abcａｂｃ　⇒　 ABCＡＢＣ");
 			return sb.ToString();
 		}
 		
@@ -103,9 +103,9 @@ namespace Cyvino.Passer.Macro.Text
 			// A null or empty input yields an empty string rather than a call into StrConv.
 			var ret = "";
 			if (!string.IsNullOrEmpty(str)) {
-				// Narrow converts full-width letters, digits, symbols and katakana to half-width,
-				// as in "アイウ" becoming "ｱｲｳ". Locale 0 selects the current system locale.
-				ret = Microsoft.VisualBasic.Strings.StrConv(str, Microsoft.VisualBasic.VbStrConv.Narrow, 0);
+				// StrConv uppercases full-width Latin letters as well as ASCII, for example "ａｂｃ"
+				// becomes "ＡＢＣ". Locale 0 selects the current system locale.
+				ret = Microsoft.VisualBasic.Strings.StrConv(str, Microsoft.VisualBasic.VbStrConv.Uppercase, 0);
 			}
 			// The event is raised even when the result is empty, so a listener always gets a
 			// reply.
