@@ -1,17 +1,261 @@
+using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
+using Cyvino.Utils;
 
 namespace Cyvino.Components
 {
-	// PLACEHOLDER (to be written)
+	/// <summary>
+	/// ホットキー入力テキストボックス
+	/// 押したキーの組み合わせをホットキーコード (下位 8 ビット = 仮想キーコード、上位 = 修飾キー) にして表示する
+	/// </summary>
 	public class HotKeyTextBox : TextBox
 	{
+		#region 定数
+		// 修飾キーのビット
+		private const int LCONTROL = 0x2000;
+		private const int RCONTROL = 0x1000;
+		private const int LALT = 0x0800;
+		private const int RALT = 0x0400;
+		private const int LSHIFT = 0x0200;
+		private const int RSHIFT = 0x0100;
+		private const int WIN = 0xC000;
+
+		// 修飾キーの仮想キーコード (押下状態を調べる順)
+		private static readonly int[] controlKeys = { 0xA2, 0xA3, 0xA4, 0xA5, 0xA0, 0xA1, 0x5B, 0x5C };
+		#endregion
+
+		#region フィールド
+		private int hotKeycode = 0;
+		private string defaultText = "";
+		#endregion
+
+		#region プロパティ
+		/// <summary>
+		/// 受け付ける仮想キーコードの一覧 (null の場合はすべて受け付ける)
+		/// </summary>
 		public List<int> AcceptKeys { get; set; }
-		public string DefaultText { get; set; }
-		public int HotKeycode { get; set; }
-		public static string GetKeyText(int code) { return code.ToString(); }
-		public static bool IsControlKey(int vk) { return false; }
-		public static int GetControlKeycode(int vk) { return 0; }
-		public static string GetControlKeyText(int vk) { return ""; }
+
+		/// <summary>
+		/// ホットキーが無い (0) ときに表示する文字列
+		/// </summary>
+		public string DefaultText
+		{
+			get { return this.defaultText; }
+			set
+			{
+				this.defaultText = value ?? "";
+				if (this.hotKeycode == 0)
+				{
+					this.Text = this.defaultText;
+				}
+			}
+		}
+
+		/// <summary>
+		/// ホットキーコード (0 = なし)。設定すると表示も変わる
+		/// </summary>
+		public int HotKeycode
+		{
+			get { return this.hotKeycode; }
+			set
+			{
+				this.hotKeycode = value;
+				this.Text = (value == 0) ? this.defaultText : GetKeyText(value);
+			}
+		}
+		#endregion
+
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		public HotKeyTextBox()
+		{
+			this.ReadOnly = true;
+			this.ShortcutsEnabled = false;
+			this.BackColor = SystemColors.Window;
+		}
+
+		#region キー入力
+		/// <summary>
+		/// Tab、Enter、矢印キー等もホットキーとして受け取る
+		/// </summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			return true;
+		}
+
+		protected override bool IsInputChar(char charCode)
+		{
+			return true;
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			this.InputKey((int)e.KeyCode, e.Modifiers);
+			e.Handled = true;
+			e.SuppressKeyPress = true;
+		}
+
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			e.Handled = true;
+		}
+
+		/// <summary>
+		/// キーボードフックから転送されたキー (WParam = WM_KEYDOWN/WM_SYSKEYDOWN, LParam の下位 8 ビット = 仮想キーコード)
+		/// </summary>
+		protected override void WndProc(ref Message m)
+		{
+			if (m.Msg == (int)Win32.WMessages.WM_USER_KEYDOWN)
+			{
+				int message = (int)m.WParam.ToInt64();
+				if (message == (int)Win32.WMessages.WM_KEYDOWN || message == (int)Win32.WMessages.WM_SYSKEYDOWN)
+				{
+					int code = (int)m.LParam.ToInt64() & 0xFFFF;
+					this.InputKey(code & 0xFF, Keys.None, code & 0xFF00);
+				}
+				return;
+			}
+			base.WndProc(ref m);
+		}
+
+		/// <summary>
+		/// 押されたキーからホットキーコードを設定する
+		/// </summary>
+		/// <param name="vk">仮想キーコード</param>
+		/// <param name="modifiers">キーイベントの修飾キー (キー状態が無い場合に使う)</param>
+		/// <param name="controlCode">修飾キーのビット (0 の場合はキー状態から求める)</param>
+		private void InputKey(int vk, Keys modifiers, int controlCode = 0)
+		{
+			if (controlCode == 0)
+			{
+				foreach (int key in controlKeys)
+				{
+					if (KeyboardHook.KeyState[key] == 1)
+					{
+						controlCode |= GetControlKeycode(key);
+					}
+				}
+			}
+			// キー状態が無い (フックを通らない) 場合は、キーイベントの修飾キーを左側のキーとする
+			if (controlCode == 0)
+			{
+				switch (vk)
+				{
+					case 0x10: vk = 0xA0; break;
+					case 0x11: vk = 0xA2; break;
+					case 0x12: vk = 0xA4; break;
+				}
+				if ((modifiers & Keys.Control) != 0) controlCode |= LCONTROL;
+				if ((modifiers & Keys.Alt) != 0) controlCode |= LALT;
+				if ((modifiers & Keys.Shift) != 0) controlCode |= LSHIFT;
+				controlCode |= GetControlKeycode(vk);
+			}
+			// BackSpace、Delete 単独で消去
+			if (controlCode == 0 && (vk == 0x08 || vk == 0x2E))
+			{
+				this.HotKeycode = 0;
+				return;
+			}
+			if (this.AcceptKeys != null && !this.AcceptKeys.Contains(vk))
+			{
+				return;
+			}
+			this.HotKeycode = controlCode | vk;
+		}
+		#endregion
+
+		#region キーコード変換
+		/// <summary>
+		/// ホットキーコードの表示文字列 (例: 0x2256 = "Ctrl + Shift + V"、右側の修飾キーは RCtrl、RAlt、RShift)
+		/// </summary>
+		/// <param name="code">ホットキーコード</param>
+		/// <returns>表示文字列 (0 の場合は空)</returns>
+		public static string GetKeyText(int code)
+		{
+			List<string> list = new List<string>();
+			if ((code & LCONTROL) != 0) list.Add("Ctrl");
+			if ((code & RCONTROL) != 0) list.Add("RCtrl");
+			if ((code & LALT) != 0) list.Add("Alt");
+			if ((code & RALT) != 0) list.Add("RAlt");
+			if ((code & LSHIFT) != 0) list.Add("Shift");
+			if ((code & RSHIFT) != 0) list.Add("RShift");
+			if ((code & WIN) != 0) list.Add("Win");
+			int vk = code & 0xFF;
+			if (vk != 0)
+			{
+				// 修飾キー単独の場合は重ねて表示しない
+				string name = GetKeyName(vk);
+				if (!list.Contains(name))
+				{
+					list.Add(name);
+				}
+			}
+			return string.Join(" + ", list.ToArray());
+		}
+
+		/// <summary>
+		/// 仮想キーコードの表示名
+		/// </summary>
+		private static string GetKeyName(int vk)
+		{
+			switch (vk)
+			{
+				case 0x10: case 0xA0: return "Shift";
+				case 0xA1: return "RShift";
+				case 0x11: case 0xA2: return "Ctrl";
+				case 0xA3: return "RCtrl";
+				case 0x12: case 0xA4: return "Alt";
+				case 0xA5: return "RAlt";
+				case 0x5B: case 0x5C: return "Win";
+			}
+			if (vk >= (int)Keycode.D0 && vk <= (int)Keycode.D9)
+			{
+				return ((char)vk).ToString();
+			}
+			if (Enum.IsDefined(typeof(Keycode), vk))
+			{
+				return ((Keycode)vk).ToString();
+			}
+			return "0x" + vk.ToString("X2");
+		}
+
+		/// <summary>
+		/// 修飾キー (Shift、Ctrl、Alt、Win の左右と区別なし) かどうか
+		/// </summary>
+		public static bool IsControlKey(int vk)
+		{
+			return (vk >= 0x10 && vk <= 0x12) || vk == 0x5B || vk == 0x5C || (vk >= 0xA0 && vk <= 0xA5);
+		}
+
+		/// <summary>
+		/// 修飾キーのビット (修飾キーでない場合、左右の区別が無い場合は 0)
+		/// </summary>
+		public static int GetControlKeycode(int vk)
+		{
+			switch (vk)
+			{
+				case 0xA2: return LCONTROL;
+				case 0xA3: return RCONTROL;
+				case 0xA4: return LALT;
+				case 0xA5: return RALT;
+				case 0xA0: return LSHIFT;
+				case 0xA1: return RSHIFT;
+				case 0x5B: case 0x5C: return WIN;
+				default: return 0;
+			}
+		}
+
+		/// <summary>
+		/// 修飾キーのキースクリプト名 (Keycode の名前: LControl、RAlt、LWin 等。修飾キーでない場合は空)
+		/// </summary>
+		public static string GetControlKeyText(int vk)
+		{
+			return IsControlKey(vk) ? ((Keycode)vk).ToString() : "";
+		}
+		#endregion
 	}
 }

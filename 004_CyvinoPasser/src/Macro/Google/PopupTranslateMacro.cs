@@ -124,7 +124,9 @@ namespace Cyvino.Passer.Macro.Google
 				}
 
 				//Webリクエスト取得
-				WebRequest req = WebRequest.Create ("http://ajax.googleapis.com/ajax/services/language/translate");
+				// 送信先は Passer.ini の Passer.Macro.Translate.Url (無い場合は既定の URL)
+				WebRequest req = WebRequest.Create (Settings.ContainsKey("Passer.Macro.Translate.Url")
+					? Settings.Get("Passer.Macro.Translate.Url") : "http://ajax.googleapis.com/ajax/services/language/translate");
 
 				//メソッドをPOSTに設定
 				req.Method = "POST";
