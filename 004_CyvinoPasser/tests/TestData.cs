@@ -36,4 +36,73 @@ namespace Cyvino.Passer.Tests
 			File.WriteAllText(Path.Combine(Dir, fileName), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Passer version=\"0.0\">" + body + "</Passer>");
 		}
 	}
+
+	/// <summary>
+	/// 常駐した Passer (MainForm とキーボードフック) と代替エディタ・キーボード
+	/// (test.sh が PASSER_TARGET と PASSER_KEYBOARD を用意する)
+	/// </summary>
+	public static class Desktop
+	{
+		private static readonly string target = Environment.GetEnvironmentVariable("PASSER_TARGET");
+		private static readonly string keyboard = Environment.GetEnvironmentVariable("PASSER_KEYBOARD");
+
+		/// <summary>
+		/// 文章リストを読み直し、Program.Main と同じ順に常駐部分を用意する
+		/// </summary>
+		public static void Start(string sentences)
+		{
+			TestData.Write("SentenceList.xml", "<SentenceList><Group id=\"0\" name=\"\" />" + sentences + "</SentenceList>");
+			Settings.Load(Program.SettingFileName);
+			Program.ReadMacroList();
+			Program.ReadSentenceList();
+			Program.ReadEngineList();
+			Program.ReadSetting();
+			if (Program.MainForm == null)
+			{
+				Program.MainForm = new MainForm();
+				Program.MainFormHandle = Program.MainForm.Handle;
+				Program.MainForm.ReadSetting();
+				Program.MainForm.ReadCommandList();
+				Program.SettingForm = new SettingForm();
+			}
+			Program.Status = ProgramStatus.Waiting;
+			WaitFor(() => !Program.ClipboardFirstTime);
+			Editor = "";
+		}
+
+		/// <summary>
+		/// 代替キーボードに打つ (例: "down RControl", "press V", "up RControl")
+		/// </summary>
+		public static void Keys(params string[] lines)
+		{
+			File.AppendAllText(keyboard, string.Join("\n", lines) + "\n");
+		}
+
+		/// <summary>
+		/// メッセージを処理しながら条件を待つ
+		/// </summary>
+		public static bool WaitFor(Func<bool> condition, int timeout = 8000)
+		{
+			System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (sw.ElapsedMilliseconds > timeout)
+				{
+					return false;
+				}
+				System.Windows.Forms.Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// 代替エディタの文字列
+		/// </summary>
+		public static string Editor
+		{
+			get { return File.Exists(target) ? File.ReadAllText(target) : ""; }
+			set { File.WriteAllText(target, value); }
+		}
+	}
 }
