@@ -108,9 +108,9 @@ namespace Cyvino.Passer.Macro.Text
 				sb.Append(System.Environment.NewLine);
 			} //line
 
-			// Drops the final CRLF, so input "a\n" returns "a\r\n". Split always gives at least
-			// one element, so there are always two characters to remove.
-			string packedStr = sb.Remove(sb.Length - 2, 2).ToString();
+			// Drops the final line break, so input "a\n" returns "a" and a line break. Split always
+			// gives at least one element, so there is always one line break to remove.
+			string packedStr = sb.Remove(sb.Length - System.Environment.NewLine.Length, System.Environment.NewLine.Length).ToString();
 
 			if (this.macroCompleted != null)
 			{

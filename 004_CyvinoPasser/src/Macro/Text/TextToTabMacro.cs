@@ -126,7 +126,7 @@ namespace Cyvino.Passer.Macro.Text
 				oBuild.Append(Environment.NewLine);
 			}
 
-			string oRet = oBuild.Remove(oBuild.Length - 2, 2).ToString();
+			string oRet = oBuild.Remove(oBuild.Length - Environment.NewLine.Length, Environment.NewLine.Length).ToString();
 			if(macroCompletedEvent != null) {
 				macroCompletedEvent(oRet);
 			}
