@@ -22,6 +22,7 @@ export PASSER_BROWSER_LOG="${PASSER_BROWSER_LOG:-/tmp/passer-browser.log}"
 export LD_LIBRARY_PATH="$here/stubs/win32${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 export PATH="$here/stubs/bin:$PATH"
 export MONO_IOMAP=all
+export FONTCONFIG_FILE="$here/stubs/fonts.conf"
 export LD_PRELOAD="$here/stubs/win32/libpathmap.so"
 cd "$here/004_CyvinoPasser/bin"
 exec mono Passer.exe

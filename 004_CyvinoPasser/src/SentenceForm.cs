@@ -292,6 +292,7 @@ namespace Cyvino.Passer
             {
                 case 0x09:  //TAB
                 case 0x0D:  //ENTER
+                case 0x1B:  //ESC
                 case 0x21:  //PageUp
                 case 0x22:  //PageDown
                 case 0x23:  //End

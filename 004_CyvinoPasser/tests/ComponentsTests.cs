@@ -124,20 +124,21 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void WindowGoesBelowAnchorOrFlipsAboveInsideWorkingArea()
+		public void WindowIsPlacedByItsAnchorInsideWorkingArea()
 		{
 			Rectangle area = Screen.FromPoint(new Point(100, 100)).WorkingArea;
 			Size size = new Size(200, 100);
 			int l = area.Left, t = area.Top;
-			// anchor: X, Y, then right and bottom coordinates
-			Assert.Equal(new Point(l + 50, t + 56),
-				Util.CalcWindowLocate(new Rectangle(l + 50, t + 40, l + 52, t + 56), size, Util.Locate.None));
+			// Center: X, Y, then right and bottom coordinates (the caret); below, flipped above at the bottom
 			Assert.Equal(new Point(l + 200, t + 56),
 				Util.CalcWindowLocate(new Rectangle(l + 100, t + 40, l + 500, t + 56), size, Util.Locate.Center));
-			Assert.Equal(new Point(l + 50, area.Bottom - 130),
-				Util.CalcWindowLocate(new Rectangle(l + 50, area.Bottom - 30, l + 52, area.Bottom - 14), size, Util.Locate.None));
-			Assert.Equal(new Point(area.Right - 200, t + 56),
-				Util.CalcWindowLocate(new Rectangle(area.Right - 20, t + 40, area.Right - 18, t + 56), size, Util.Locate.None));
+			Assert.Equal(new Point(l + 100, area.Bottom - 130),
+				Util.CalcWindowLocate(new Rectangle(l + 50, area.Bottom - 30, l + 350, area.Bottom - 14), size, Util.Locate.Center));
+			// None: beside a form's bounds at the selected row, flipped to the left at the right edge
+			Assert.Equal(new Point(l + 350, t + 40),
+				Util.CalcWindowLocate(new Rectangle(l + 50, t + 40, 300, 200), size, Util.Locate.None));
+			Assert.Equal(new Point(area.Right - 400, t + 40),
+				Util.CalcWindowLocate(new Rectangle(area.Right - 200, t + 40, 200, 200), size, Util.Locate.None));
 		}
 
 		[Fact]

@@ -129,26 +129,33 @@ namespace Cyvino.Utils
 
 		#region ウィンドウ位置
 		/// <summary>
-		/// 基準の下にウィンドウを置く位置を求める
-		/// 画面の作業領域の下にはみ出す場合は基準の上に置き、作業領域の中に収める
+		/// 基準の近くにウィンドウを置く位置を求める (画面の作業領域の中に収める)
+		/// Center: 基準 (X = 左, Y = 上, Width = 右, Height = 下 の座標) の下の中央。下にはみ出す場合は基準の上
+		/// None: 基準の矩形の右横に上端を揃える。右にはみ出す場合は基準の左横
 		/// </summary>
-		/// <param name="rect">基準 (X = 左, Y = 上, Width = 右, Height = 下 の座標)</param>
+		/// <param name="rect">基準</param>
 		/// <param name="size">ウィンドウのサイズ</param>
-		/// <param name="locate">横位置</param>
+		/// <param name="locate">置き方</param>
 		/// <returns>ウィンドウの位置</returns>
 		public static Point CalcWindowLocate(Rectangle rect, Size size, Locate locate)
 		{
 			Rectangle area = Screen.FromPoint(rect.Location).WorkingArea;
-			int x = rect.Left;
+			int x = rect.Right;
+			int y = rect.Top;
 			if (locate == Locate.Center)
 			{
 				x = rect.Left + (rect.Width - rect.Left - size.Width) / 2;
+				y = rect.Height;
+				// 下にはみ出す場合は上に表示
+				if (y + size.Height > area.Bottom)
+				{
+					y = rect.Top - size.Height;
+				}
 			}
-			int y = rect.Height;
-			// 下にはみ出す場合は上に表示
-			if (y + size.Height > area.Bottom)
+			else if (x + size.Width > area.Right)
 			{
-				y = rect.Top - size.Height;
+				// 右にはみ出す場合は左に表示
+				x = rect.Left - size.Width;
 			}
 			x = Math.Max(area.Left, Math.Min(x, area.Right - size.Width));
 			y = Math.Max(area.Top, Math.Min(y, area.Bottom - size.Height));
