@@ -12,9 +12,11 @@ export DISPLAY="${DISPLAY:-:99}"
 if ! xdpyinfo >/dev/null 2>&1; then
 	Xvfb "$DISPLAY" -screen 0 1280x1024x24 >/dev/null 2>&1 &
 	sleep 1
+	# A system tray for the tray icon
+	if command -v trayer >/dev/null; then
+		trayer --edge top --align right --widthtype request --height 24 >/dev/null 2>&1 &
+	fi
 fi
-# A system tray for the tray icon
-command -v trayer >/dev/null && ! pgrep -x trayer >/dev/null && trayer --edge top --align right --widthtype request --height 24 >/dev/null 2>&1 &
 export PASSER_TARGET="${PASSER_TARGET:-/tmp/passer-target.txt}"
 export PASSER_KEYBOARD="${PASSER_KEYBOARD:-/tmp/passer-keyboard}"
 export PASSER_BROWSER_LOG="${PASSER_BROWSER_LOG:-/tmp/passer-browser.log}"
