@@ -270,7 +270,7 @@ namespace Cyvino.Passer
 
     private string ExtractCommandName( string filename )
     {
-      int pos = filename.LastIndexOf( '\\' );
+      int pos = filename.LastIndexOfAny( new char[] { '\\', '/' } );
       if( pos == -1 ) pos = 0;
 
       // For example, "C:\Tools\my app.exe" gives "my app"; the space is replaced by an underscore
@@ -285,7 +285,7 @@ namespace Cyvino.Passer
 
     private string ExtraCommandPath( string filename )
     {
-      int pos = filename.LastIndexOf( '\\' );
+      int pos = filename.LastIndexOfAny( new char[] { '\\', '/' } );
       if( pos == -1 ) pos = 0;
 
       // For example, "C:\Tools\a.exe" gives "C:\Tools", without the trailing backslash.
@@ -448,8 +448,8 @@ namespace Cyvino.Passer
       Program.SettingForm.ReadCommandList( true );
       Program.SettingForm.RequestCommandListViewSelect( ci.Name );
 
-      // The form is hidden rather than closed, unlike Cancel, which closes it.
-      this.Visible = false;
+      // Ends the dialog with OK (ShowDialog hides the form), as Cancel ends it with Cancel.
+      this.DialogResult = DialogResult.OK;
     }
 
     private void button_cancel_Click( object sender, EventArgs e )

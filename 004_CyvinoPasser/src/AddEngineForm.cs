@@ -102,8 +102,8 @@ namespace Cyvino.Passer {
 			Program.SettingForm.ReadEngineList(true);
 			Program.SettingForm.RequestEngineListViewSelect(Engine.Name);
 
-			// OK only hides the form, while Cancel closes it.
-			this.Visible = false;
+			// Ends the dialog with OK (ShowDialog hides the form), as Cancel ends it with Cancel.
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void button_icon_Click(object sender, EventArgs e) {

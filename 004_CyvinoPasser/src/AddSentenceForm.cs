@@ -222,8 +222,8 @@ namespace Cyvino.Passer
 			// refresh = true rebuilds the list box from the working copy before selecting.
 			Program.SettingForm.RequestSentenceListViewSelect(group, list.Count - 1, true);
 
-			// OK only hides the form, while Cancel closes it (as in the other add dialogs).
-			this.Visible = false;
+			// Ends the dialog with OK (ShowDialog hides the form), as Cancel ends it with Cancel.
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void button_cancel_Click(object sender, EventArgs e)

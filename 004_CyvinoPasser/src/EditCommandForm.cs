@@ -50,12 +50,12 @@ namespace Cyvino.Passer
 			if (DialogResult.OK == openFileDialog1.ShowDialog(this))
 			{
 				// ファイル名 + パス の文字列を分解する
-				int index = openFileDialog1.FileName.LastIndexOf('\\');
+				int index = openFileDialog1.FileName.LastIndexOfAny(new char[] { '\\', '/' });
 				if (index == -1)
 				{
 					index = 0;
 				}
-				// Keeps the part after the last backslash and drops the last extension, e.g.
+				// Keeps the part after the last \ or / and drops the last extension, e.g.
 				// "C:\Tools\app.exe" gives name "app" and path "C:\Tools".
 				string commandName = openFileDialog1.FileName.Substring(index + 1);
 				

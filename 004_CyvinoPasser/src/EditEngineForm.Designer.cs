@@ -121,7 +121,7 @@ namespace Cyvino.Passer {
 			Program.SettingForm.ReadEngineList(true);
 			Program.SettingForm.RequestEngineListViewSelect(info.Name);
 
-			this.Visible = false;
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void button_icon_Click(object sender, System.EventArgs e) {

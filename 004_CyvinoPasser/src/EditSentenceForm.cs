@@ -101,7 +101,7 @@ namespace Cyvino.Passer
 			// refresh = true rebuilds the list box so the new name and icon are shown.
 			Program.SettingForm.RequestSentenceListViewSelect(group, index, true);
 
-			this.Visible = false;
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void button_cancel_Click(object sender, EventArgs e)

@@ -1704,6 +1704,7 @@ namespace Cyvino.Passer {
 			this.command_iconListBox.Status = IconListBox.BEGIN;
 			this.command_iconListBox.TabIndex = 27;
 			this.command_iconListBox.ViewMode = ViewMode.Normal;
+			this.command_iconListBox.SelectedIndexChanged += new System.EventHandler(this.command_iconListBox_SelectedIndexChanged);
 			this.command_iconListBox.DragDrop += new System.Windows.Forms.DragEventHandler(this.command_iconListBox_DragDrop);
 			this.command_iconListBox.DragEnter += new System.Windows.Forms.DragEventHandler(this.command_iconListBox_DragEnter);
 			this.command_iconListBox.QueryContinueDrag += new System.Windows.Forms.QueryContinueDragEventHandler(this.command_iconListBox_QueryContinueDrag);
