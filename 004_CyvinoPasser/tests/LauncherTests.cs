@@ -17,7 +17,6 @@ namespace Cyvino.Passer.Tests
 	public class LauncherTests : IDisposable
 	{
 		const BindingFlags Inner = BindingFlags.Instance | BindingFlags.NonPublic;
-		MainForm saved = Program.MainForm;
 		MainForm form;
 		string dir = Path.Combine(TestData.Dir, "launcher");
 		string log;
@@ -29,21 +28,20 @@ namespace Cyvino.Passer.Tests
 			// 開いた文書と URL は xdg-open の代役が書く
 			Environment.SetEnvironmentVariable("PATH", Stubs() + "bin:" + Environment.GetEnvironmentVariable("PATH"));
 			Environment.SetEnvironmentVariable("PASSER_BROWSER_LOG", log);
-			Program.ReadEngineList();
+			Desktop.Start("");
 			Program.EngineList.Clear(); Program.EngineDic.Clear();
 			Program.CommandList.Clear(); Program.CommandDic.Clear(); Program.CommandHistoryList.Clear();
-			Program.Main_MemorizeEngine = true;
-			Program.MainForm = form = new MainForm();
+			// 常駐している MainForm (フックの送り先) を最初の検索エンジンに戻して使う
+			form = Program.MainForm;
+			Program.Main_MemorizeEngine = false;
 			form.ReadSetting();
+			Program.Main_MemorizeEngine = true;
 			Open();
 		}
 
 		public void Dispose()
 		{
-			form.notifyIcon1.Visible = false;
-			form.Dispose();
-			Program.MainForm = saved;
-			Program.Status = ProgramStatus.Waiting;
+			form.DoVisibleChange(false);
 		}
 
 		static string Stubs([CallerFilePath] string here = "") { return Path.GetDirectoryName(here) + "/../../stubs/"; }
