@@ -70,7 +70,7 @@ namespace Cyvino.Passer.Tests
 			Timer timer = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate {
-				foreach (Form form in Application.OpenForms)
+				foreach (Form form in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
 				{
 					if (form != Program.MainForm && form != Program.SettingForm && form.Visible)
 					{
