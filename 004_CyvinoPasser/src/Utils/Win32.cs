@@ -40,7 +40,6 @@ namespace Cyvino.Utils
 
 		public enum ExWindowStyles : int
 		{
-			WS_EX_TOPMOST = 0x00000008,
 			WS_EX_NOACTIVATE = 0x08000000
 		}
 
