@@ -121,6 +121,7 @@ namespace Cyvino.Passer
 		{
 			Loading = false;
 			Text = text;
+			Invalidate();
 		}
 
 		/// <summary>
