@@ -94,7 +94,7 @@ namespace Cyvino.Utils
 		/// <param name="s">文字列</param>
 		/// <param name="separator">区切り文字</param>
 		/// <param name="quote">引用符</param>
-		/// <returns>分割した文字列</returns>
+		/// <returns>分割した文字列 (要素が無い場合は null)</returns>
 		public static string[] Split(string s, char separator, char quote)
 		{
 			List<string> list = new List<string>();
@@ -123,7 +123,7 @@ namespace Cyvino.Utils
 			{
 				list.Add(sb.ToString());
 			}
-			return list.ToArray();
+			return list.Count > 0 ? list.ToArray() : null;
 		}
 		#endregion
 
