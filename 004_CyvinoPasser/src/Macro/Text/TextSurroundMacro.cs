@@ -142,6 +142,11 @@ namespace Cyvino.Passer.Macro.Text
                     }
                 }
             }
+            else
+            {
+                // 引数が無い場合は文字列をそのまま返す
+                ret = ret.Append(str).Append(Environment.NewLine);
+            }
 
             // Drops the single trailing newline left by the loop, so text ending in a newline ends
             // with exactly one, and text without one gains none.
