@@ -227,28 +227,33 @@ namespace Cyvino.Passer.Macro.Google
 			//Asyncを HttpWebRequest にキャスト
 			HttpWebRequest req = (HttpWebRequest)ar.AsyncState;
 
+			Stream stream;
 			try {
-				// Webリクエストに書き込む
-				StreamWriter sw = new StreamWriter(req.EndGetRequestStream(ar));
-
-				// POST文字作成
-				string postStr;
-				postStr = @"v=1.0&langpair={0}&q={1}";
-				// The input text is URL-encoded, but pair is inserted as given, so args must already
-				// be URL-safe.
-				postStr = String.Format(postStr, pair, HttpUtility.UrlEncode(str));
-
-				// POSTする文字を書き込む
-				sw.Write(postStr);
-
-				// 書き込むストリーム後始末
-				sw.Close();
+				stream = req.EndGetRequestStream(ar);
 			} catch (WebException) {
 				// 接続できない場合は、同じ例外が応答の読み込み (ReadCallBack) で結果として報告される
-			} finally {
-				// 非同期終了シグナルをオン
 				allDone.Set();
+				return;
 			}
+
+			// Webリクエストに書き込む
+			StreamWriter sw = new StreamWriter(stream);
+
+			// POST文字作成
+			string postStr;
+			postStr = @"v=1.0&langpair={0}&q={1}";
+			// The input text is URL-encoded, but pair is inserted as given, so args must already
+			// be URL-safe.
+			postStr = String.Format(postStr, pair, HttpUtility.UrlEncode(str));
+
+			// POSTする文字を書き込む
+			sw.Write(postStr);
+
+			// 書き込むストリーム後始末
+			sw.Close();
+
+			// 非同期終了シグナルをオン
+			allDone.Set();
 		}
 
 		private ManualResetEvent allDone = new ManualResetEvent(false);
