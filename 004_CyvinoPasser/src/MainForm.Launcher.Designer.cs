@@ -110,7 +110,6 @@ namespace Cyvino.Passer
 			this.Text = "Passer";
 			this.TopMost = true;
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
-			this.Paint += new System.Windows.Forms.PaintEventHandler(this.MainForm_Paint);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox_engine)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();

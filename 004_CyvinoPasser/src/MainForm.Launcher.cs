@@ -8,6 +8,7 @@ using System.Net;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Web;
+using System.Web.Script.Serialization;
 using System.Windows.Forms;
 using Microsoft.WindowsAPICodePack.Shell;
 using Cyvino.Components;
@@ -39,7 +40,6 @@ namespace Cyvino.Passer
 		/// </summary>
 		private class SuggestResult
 		{
-			public int Sequence;
 			public int EngineIndex;
 			public string Query;
 			public string[] Items;
@@ -47,8 +47,6 @@ namespace Cyvino.Passer
 
 		/// <summary>一覧の最大表示行数</summary>
 		private const int LIST_MAX_ROWS = 10;
-		/// <summary>サジェスト取得の待ち時間 (ミリ秒)</summary>
-		private const int SUGGEST_TIMEOUT = 3000;
 		/// <summary>パスの区切り文字</summary>
 		private static readonly char[] separators = { '\\', '/' };
 		/// <summary>GetShellLibrary で開くライブラリ名</summary>
@@ -75,8 +73,6 @@ namespace Cyvino.Passer
 		private Dictionary<Icon, Image> iconImageDic = new Dictionary<Icon, Image>();
 		// 最後に取得したサジェスト
 		private SuggestResult suggestResult = null;
-		// サジェストの要求番号 (古い要求の結果で新しい結果を上書きしない)
-		private int suggestSequence = 0;
 		private readonly object suggestLock = new object();
 
 		/// <summary>
@@ -339,7 +335,7 @@ namespace Cyvino.Passer
 		}
 
 		/// <summary>
-		/// 一覧の選択を移動する (-1 は入力欄に戻る、エンジンの一覧は循環する)
+		/// 一覧の選択を移動する (-1 は入力欄に戻る)
 		/// </summary>
 		private void MoveSelection(int step)
 		{
@@ -349,10 +345,6 @@ namespace Cyvino.Passer
 				return;
 			}
 			int index = this.iconListBox.SelectedIndex + step;
-			if (this.listMode == ListMode.Engine)
-			{
-				index = (index + count) % count;
-			}
 			this.iconListBox.SelectedIndex = Math.Max(-1, Math.Min(count - 1, index));
 		}
 
@@ -406,6 +398,8 @@ namespace Cyvino.Passer
 			if (this.listMode == ListMode.Command && item != null)
 			{
 				command = (CommandInfo)item.Data;
+				// 履歴には選んだコマンドを入力した引数と共に記録する
+				text = (arguments.Length == 0) ? command.Name : command.Name + " " + arguments;
 			}
 			else if (Program.CommandDic.ContainsKey(name))
 			{
@@ -423,14 +417,7 @@ namespace Cyvino.Passer
 			// 履歴に追加して保存する
 			Program.AddHistoryList(text);
 			Program.CommandHistoryIndex = 0;
-			try
-			{
-				Program.WriteCommandHistoryList();
-			}
-			catch (Exception)
-			{
-				// 保存できなくても実行する (終了時にも保存する)
-			}
+			Program.WriteCommandHistoryList();
 			DoVisibleChange(false);
 			if (!string.IsNullOrEmpty(command.Arguments))
 			{
@@ -488,8 +475,12 @@ namespace Cyvino.Passer
 					{
 					}
 				}
-				catch (Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
+				catch (Win32Exception)
 				{
+					if (Environment.OSVersion.Platform != PlatformID.Unix)
+					{
+						throw;
+					}
 					// Mono 6 はシェル実行で文書や URL を開けない (実行ファイル以外は xdg-open に渡す)
 					info.Arguments = "\"" + fileName + "\"" + (info.Arguments.Length > 0 ? " " + info.Arguments : "");
 					info.FileName = "xdg-open";
@@ -770,22 +761,17 @@ namespace Cyvino.Passer
 			string url = engine.SuggestUrl.Replace("%s", EncodeQuery(text, engine.Encoding));
 			string encoding = engine.Encoding;
 			int engineIndex = this.selectedEngineIndex;
-			int sequence = ++this.suggestSequence;
 			// Handle はこのスレッドで取得しておく
 			IntPtr hWnd = this.IsHandleCreated ? this.Handle : IntPtr.Zero;
 			System.Threading.Thread thread = new System.Threading.Thread(delegate()
 			{
 				SuggestResult result = new SuggestResult();
-				result.Sequence = sequence;
 				result.EngineIndex = engineIndex;
 				result.Query = text;
 				result.Items = GetSuggest(url, encoding);
 				lock (this.suggestLock)
 				{
-					if (this.suggestResult == null || this.suggestResult.Sequence < sequence)
-					{
-						this.suggestResult = result;
-					}
+					this.suggestResult = result;
 				}
 				if (hWnd != IntPtr.Zero)
 				{
@@ -805,8 +791,6 @@ namespace Cyvino.Passer
 			{
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 				request.UserAgent = Program.UserAgent;
-				request.Timeout = SUGGEST_TIMEOUT;
-				request.ReadWriteTimeout = SUGGEST_TIMEOUT;
 				using (WebResponse response = request.GetResponse())
 				using (StreamReader reader = new StreamReader(response.GetResponseStream(), GetEncoding(encoding)))
 				{
@@ -824,97 +808,8 @@ namespace Cyvino.Passer
 		/// </summary>
 		private static string[] ParseSuggest(string json)
 		{
-			int pos = 0;
-			List<string> items = new List<string>();
-			if (!ReadJsonChar(json, ref pos, '[') || ReadJsonString(json, ref pos) == null
-				|| !ReadJsonChar(json, ref pos, ',') || !ReadJsonChar(json, ref pos, '['))
-			{
-				return null;
-			}
-			if (ReadJsonChar(json, ref pos, ']'))
-			{
-				return items.ToArray();
-			}
-			do
-			{
-				string s = ReadJsonString(json, ref pos);
-				if (s == null)
-				{
-					return null;
-				}
-				items.Add(s);
-			}
-			while (ReadJsonChar(json, ref pos, ','));
-			return ReadJsonChar(json, ref pos, ']') ? items.ToArray() : null;
-		}
-
-		/// <summary>
-		/// 空白を読み飛ばし、次の文字が c なら読み進める
-		/// </summary>
-		private static bool ReadJsonChar(string json, ref int pos, char c)
-		{
-			while (pos < json.Length && char.IsWhiteSpace(json[pos]))
-			{
-				pos++;
-			}
-			if (pos < json.Length && json[pos] == c)
-			{
-				pos++;
-				return true;
-			}
-			return false;
-		}
-
-		/// <summary>
-		/// JSON の文字列を読む (文字列でない場合は null)
-		/// </summary>
-		private static string ReadJsonString(string json, ref int pos)
-		{
-			if (!ReadJsonChar(json, ref pos, '"'))
-			{
-				return null;
-			}
-			StringBuilder sb = new StringBuilder();
-			while (pos < json.Length)
-			{
-				char c = json[pos++];
-				if (c == '"')
-				{
-					return sb.ToString();
-				}
-				if (c != '\\')
-				{
-					sb.Append(c);
-					continue;
-				}
-				if (pos >= json.Length)
-				{
-					break;
-				}
-				c = json[pos++];
-				switch (c)
-				{
-					case 'b': sb.Append('\b'); break;
-					case 'f': sb.Append('\f'); break;
-					case 'n': sb.Append('\n'); break;
-					case 'r': sb.Append('\r'); break;
-					case 't': sb.Append('\t'); break;
-					case 'u':
-						int code;
-						if (pos + 4 > json.Length || !int.TryParse(json.Substring(pos, 4), System.Globalization.NumberStyles.HexNumber, null, out code))
-						{
-							return null;
-						}
-						sb.Append((char)code);
-						pos += 4;
-						break;
-					default:
-						// \" \\ \/
-						sb.Append(c);
-						break;
-				}
-			}
-			return null;
+			object[] suggest = (object[])new JavaScriptSerializer().DeserializeObject(json);
+			return Array.ConvertAll((object[])suggest[1], delegate(object o) { return (string)o; });
 		}
 
 		/// <summary>
@@ -1108,11 +1003,6 @@ namespace Cyvino.Passer
 				this.Opacity = Program.FormOpacity;
 				this.Timer.Stop();
 			}
-		}
-
-		private void MainForm_Paint(object sender, PaintEventArgs e)
-		{
-			e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, 0, this.ClientSize.Width - 1, this.ClientSize.Height - 1);
 		}
 
 		private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
