@@ -219,11 +219,20 @@ static void *viewer_main(void *arg)
     Atom clip = XInternAtom(d, "CLIPBOARD", False);
     XFixesSelectSelectionInput(d, DefaultRootWindow(d), clip, XFixesSetSelectionOwnerNotifyMask);
     XFlush(d);
+    Window last_owner = None;
+    Time last_time = 0;
     for (;;) {
         XEvent ev;
         XNextEvent(d, &ev);
         if (ev.type != evbase + XFixesSelectionNotify)
             continue;
+        /* Windows と同じく一回のコピーに一回だけ通知する: Mono の Clipboard.SetText は所有者を
+         * 一度消してから、同じ所有者・同じ時刻で何度も設定し直す */
+        XFixesSelectionNotifyEvent *sn = (XFixesSelectionNotifyEvent *)&ev;
+        if (sn->owner == None || (sn->owner == last_owner && sn->selection_timestamp == last_time))
+            continue;
+        last_owner = sn->owner;
+        last_time = sn->selection_timestamp;
         HWND targets[MAX_VIEWERS];
         pthread_mutex_lock(&vmu);
         memcpy(targets, viewers, sizeof targets);
