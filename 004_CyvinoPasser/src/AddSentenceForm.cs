@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using System.Windows.Forms;
 
 using Cyvino.Components;
-using Cyvino.Passer.Macro;
-using Cyvino.Utils;
 
 namespace Cyvino.Passer
 {
@@ -82,14 +79,6 @@ namespace Cyvino.Passer
 		internal static SentenceInfo CreateSentenceInfo(Form owner, TextBox name, HotKeyTextBox shortcut, ComboBox type,
 			ComboBox macroName, List<string> macroIdList, TextBox args, TextBox value)
 		{
-			// An empty name would not be listed (SettingForm skips nameless entries) and would be
-			// dropped when SentenceList.xml is read back.
-			if (name.Text.Trim().Length == 0)
-			{
-				MessageBox.Show(owner, "設定名を入力してください", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-				return null;
-			}
-
 			SentenceInfo info = new SentenceInfo();
 			info.Name = name.Text;
 			info.Shortcut = shortcut.HotKeycode;
@@ -125,44 +114,8 @@ namespace Cyvino.Passer
 					// Value holds the macro's space-separated arguments, possibly empty.
 					info.Value = args.Text;
 					break;
-				default:
-					MessageBox.Show(owner, "タイプを選択してください", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-					return null;
 			}
 			return info;
-		}
-
-		/// <summary>
-		/// 定型文のリスト項目を Program.ReadSentenceList と同じ内容で作り、info と相互に結び付ける。
-		/// </summary>
-		internal static void CreateItem(SentenceInfo info)
-		{
-			IconListBoxItem item = new IconListBoxItem();
-			item.Name = info.Name;
-			item.Text = info.Name;
-			item.Type = IconListBoxType.Listitem;
-			item.IconImage = Program.SentenceIcons[info.Type].ToBitmap();
-			item.Data = info;
-			item.Regex = Program.Ime.GetRomaji(item.Name);
-			if (info.Type == 2)
-			{
-				// Same tooltip as the reader: macro name, arguments ("なし" when empty), summary.
-				if (Program.MacroDic.ContainsKey(info.Id))
-				{
-					IMacro m = Program.MacroDic[info.Id].Macro;
-					StringBuilder sb = new StringBuilder();
-					sb.Append("マクロ ： ").Append(m.Name()).Append(Environment.NewLine);
-					sb.Append(" 引 数 ： ").Append(string.IsNullOrEmpty(info.Value) ? "なし" : info.Value).Append(Environment.NewLine);
-					sb.Append(Environment.NewLine);
-					sb.Append(m.Summary());
-					item.ToolTipText = Util.CutText(sb.ToString(), 80, 40);
-				}
-			}
-			else
-			{
-				item.ToolTipText = Util.CutText(info.Value, 80, 40);
-			}
-			info.Item = item;
 		}
 
 		#endregion
@@ -215,7 +168,6 @@ namespace Cyvino.Passer
 			// 新規 button is disabled for group 0 (clipboard history), so this is never group 0.
 			int group = Program.SettingForm.SentenceRadio;
 			info.Group = group;
-			CreateItem(info);
 
 			List<SentenceInfo> list = Program.SettingForm.SentenceGroupListTmp[group];
 			list.Add(info);

@@ -95,7 +95,6 @@ namespace Cyvino.Passer
 			int index = int.Parse(this.textBox_srcIndex.Text);
 			int group = int.Parse(this.textBox_srcGroup.Text);
 			info.Group = group;
-			AddSentenceForm.CreateItem(info);
 
 			Program.SettingForm.SentenceGroupListTmp[group][index] = info;
 			// refresh = true rebuilds the list box so the new name and icon are shown.

@@ -102,8 +102,6 @@ namespace Cyvino.Passer.Tests
 			Assert.Equal("en ja", info.Value);
 			Assert.Equal(0x2000 | (int)Keys.T, info.Shortcut);
 			Assert.Equal(Group, info.Group);
-			Assert.Same(info, info.Item.Data);
-			Assert.Equal("翻訳", info.Item.Text);
 			Assert.Equal(Group, Program.SettingForm.SentenceRadio);
 		}
 
@@ -143,7 +141,6 @@ namespace Cyvino.Passer.Tests
 			Assert.Null(info.Id);
 			Assert.Equal("${Enter}", info.Value);
 			Assert.Equal(Group, info.Group);
-			Assert.Same(info, info.Item.Data);
 		}
 
 		[Fact]
