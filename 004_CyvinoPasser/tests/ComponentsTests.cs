@@ -102,7 +102,7 @@ namespace Cyvino.Passer.Tests
 			KeyboardHook.KeyState[0xA3] = 1;
 			try
 			{
-				box.Forward(0x5A);
+				box.Forward(KeyboardHook.GetKeycode(0x5A));
 			}
 			finally
 			{

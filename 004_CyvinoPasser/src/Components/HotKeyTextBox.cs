@@ -21,9 +21,6 @@ namespace Cyvino.Components
 		private const int LSHIFT = 0x0200;
 		private const int RSHIFT = 0x0100;
 		private const int WIN = 0xC000;
-
-		// 修飾キーの仮想キーコード (押下状態を調べる順)
-		private static readonly int[] controlKeys = { 0xA2, 0xA3, 0xA4, 0xA5, 0xA0, 0xA1, 0x5B, 0x5C };
 		#endregion
 
 		#region フィールド
@@ -33,7 +30,7 @@ namespace Cyvino.Components
 
 		#region プロパティ
 		/// <summary>
-		/// 受け付ける仮想キーコードの一覧 (null の場合はすべて受け付ける)
+		/// 受け付ける仮想キーコードの一覧
 		/// </summary>
 		public List<int> AcceptKeys { get; set; }
 
@@ -45,11 +42,8 @@ namespace Cyvino.Components
 			get { return this.defaultText; }
 			set
 			{
-				this.defaultText = value ?? "";
-				if (this.hotKeycode == 0)
-				{
-					this.Text = this.defaultText;
-				}
+				this.defaultText = value;
+				this.Text = this.defaultText;
 			}
 		}
 
@@ -79,44 +73,15 @@ namespace Cyvino.Components
 
 		#region キー入力
 		/// <summary>
-		/// Tab、Enter、矢印キー等もホットキーとして受け取る
-		/// </summary>
-		protected override bool IsInputKey(Keys keyData)
-		{
-			return true;
-		}
-
-		protected override bool IsInputChar(char charCode)
-		{
-			return true;
-		}
-
-		protected override void OnKeyDown(KeyEventArgs e)
-		{
-			base.OnKeyDown(e);
-			this.InputKey((int)e.KeyCode, e.Modifiers);
-			e.Handled = true;
-			e.SuppressKeyPress = true;
-		}
-
-		protected override void OnKeyPress(KeyPressEventArgs e)
-		{
-			e.Handled = true;
-		}
-
-		/// <summary>
-		/// キーボードフックから転送されたキー (WParam = WM_KEYDOWN/WM_SYSKEYDOWN, LParam の下位 8 ビット = 仮想キーコード)
+		/// キーボードフックから転送されたキー (WParam = WM_KEYDOWN/WM_SYSKEYDOWN, LParam = 押下中の修飾キーを加えたコード)。
+		/// フォーカス中のキーはすべてフックが握りつぶして転送する
 		/// </summary>
 		protected override void WndProc(ref Message m)
 		{
 			if (m.Msg == (int)Win32.WMessages.WM_USER_KEYDOWN)
 			{
-				int message = (int)m.WParam.ToInt64();
-				if (message == (int)Win32.WMessages.WM_KEYDOWN || message == (int)Win32.WMessages.WM_SYSKEYDOWN)
-				{
-					int code = (int)m.LParam.ToInt64() & 0xFFFF;
-					this.InputKey(code & 0xFF, Keys.None, code & 0xFF00);
-				}
+				int code = (int)m.LParam.ToInt64() & 0xFFFF;
+				this.InputKey(code & 0xFF, code & 0xFF00);
 				return;
 			}
 			base.WndProc(ref m);
@@ -126,41 +91,16 @@ namespace Cyvino.Components
 		/// 押されたキーからホットキーコードを設定する
 		/// </summary>
 		/// <param name="vk">仮想キーコード</param>
-		/// <param name="modifiers">キーイベントの修飾キー (キー状態が無い場合に使う)</param>
-		/// <param name="controlCode">修飾キーのビット (0 の場合はキー状態から求める)</param>
-		private void InputKey(int vk, Keys modifiers, int controlCode = 0)
+		/// <param name="controlCode">修飾キーのビット</param>
+		private void InputKey(int vk, int controlCode)
 		{
-			if (controlCode == 0)
-			{
-				foreach (int key in controlKeys)
-				{
-					if (KeyboardHook.KeyState[key] == 1)
-					{
-						controlCode |= GetControlKeycode(key);
-					}
-				}
-			}
-			// キー状態が無い (フックを通らない) 場合は、キーイベントの修飾キーを左側のキーとする
-			if (controlCode == 0)
-			{
-				switch (vk)
-				{
-					case 0x10: vk = 0xA0; break;
-					case 0x11: vk = 0xA2; break;
-					case 0x12: vk = 0xA4; break;
-				}
-				if ((modifiers & Keys.Control) != 0) controlCode |= LCONTROL;
-				if ((modifiers & Keys.Alt) != 0) controlCode |= LALT;
-				if ((modifiers & Keys.Shift) != 0) controlCode |= LSHIFT;
-				controlCode |= GetControlKeycode(vk);
-			}
 			// BackSpace、Delete 単独で消去
 			if (controlCode == 0 && (vk == 0x08 || vk == 0x2E))
 			{
 				this.HotKeycode = 0;
 				return;
 			}
-			if (this.AcceptKeys != null && !this.AcceptKeys.Contains(vk))
+			if (!this.AcceptKeys.Contains(vk))
 			{
 				return;
 			}

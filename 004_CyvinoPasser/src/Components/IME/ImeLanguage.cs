@@ -48,50 +48,35 @@ namespace Cyvino.Components.IME
 		/// <returns>読み (取得できない場合は元の文字列)</returns>
 		public string GetYomi(string text)
 		{
-			if (string.IsNullOrEmpty(text))
-			{
-				return text;
-			}
+			IntPtr hKL = Win32.GetKeyboardLayout(0);
+			IntPtr hIMC = Win32.ImmGetContext(IntPtr.Zero);
 			try
 			{
-				IntPtr hKL = Win32.GetKeyboardLayout(0);
-				IntPtr hIMC = Win32.ImmGetContext(IntPtr.Zero);
+				int size = Win32.ImmGetConversionList(hKL, hIMC, text, IntPtr.Zero, 0, Win32.GCL_REVERSECONVERSION);
+				if (size <= 0)
+				{
+					return text;
+				}
+				IntPtr buffer = Marshal.AllocHGlobal(size);
 				try
 				{
-					int size = Win32.ImmGetConversionList(hKL, hIMC, text, IntPtr.Zero, 0, Win32.GCL_REVERSECONVERSION);
-					if (size <= 0)
+					// CANDIDATELIST { dwSize, dwStyle, dwCount, dwSelection, dwPageStart, dwPageSize, dwOffset[] }
+					if (Win32.ImmGetConversionList(hKL, hIMC, text, buffer, size, Win32.GCL_REVERSECONVERSION) <= 0
+						|| Marshal.ReadInt32(buffer, 8) <= 0)
 					{
 						return text;
 					}
-					IntPtr buffer = Marshal.AllocHGlobal(size);
-					try
-					{
-						// CANDIDATELIST { dwSize, dwStyle, dwCount, dwSelection, dwPageStart, dwPageSize, dwOffset[] }
-						if (Win32.ImmGetConversionList(hKL, hIMC, text, buffer, size, Win32.GCL_REVERSECONVERSION) <= 0
-							|| Marshal.ReadInt32(buffer, 8) <= 0)
-						{
-							return text;
-						}
-						string yomi = Marshal.PtrToStringUni(IntPtr.Add(buffer, Marshal.ReadInt32(buffer, 24)));
-						return string.IsNullOrEmpty(yomi) ? text : yomi;
-					}
-					finally
-					{
-						Marshal.FreeHGlobal(buffer);
-					}
+					string yomi = Marshal.PtrToStringUni(IntPtr.Add(buffer, Marshal.ReadInt32(buffer, 24)));
+					return string.IsNullOrEmpty(yomi) ? text : yomi;
 				}
 				finally
 				{
-					Win32.ImmReleaseContext(IntPtr.Zero, hIMC);
+					Marshal.FreeHGlobal(buffer);
 				}
 			}
-			catch (DllNotFoundException)
+			finally
 			{
-				return text;
-			}
-			catch (EntryPointNotFoundException)
-			{
-				return text;
+				Win32.ImmReleaseContext(IntPtr.Zero, hIMC);
 			}
 		}
 
