@@ -136,19 +136,6 @@ namespace Cyvino.Components
 				return;
 			}
 			this.DrawRow(e.Graphics, e.Bounds, e.Index, (e.State & DrawItemState.Selected) != 0);
-			// ドラッグ中は挿入位置に線を引く
-			if (this.dragDividePoint >= 0)
-			{
-				int divide = this.TopIndex + this.dragDividePoint;
-				if (divide == e.Index)
-				{
-					e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, 1);
-				}
-				else if (divide == e.Index + 1)
-				{
-					e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds.Left, e.Bounds.Bottom - 1, e.Bounds.Width, 1);
-				}
-			}
 			base.OnDrawItem(e);
 		}
 
@@ -183,18 +170,7 @@ namespace Cyvino.Components
 			if (item != null && item.IconImage != null)
 			{
 				Rectangle iconRect = new Rectangle(r.Left + 2, r.Top + (r.Height - ICON_SIZE) / 2, ICON_SIZE, ICON_SIZE);
-				if (item.Type == IconListBoxType.Icon)
-				{
-					// 大きさの決まっていない画像は滑らかに縮小する
-					InterpolationMode mode = g.InterpolationMode;
-					g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-					g.DrawImage(item.IconImage, iconRect);
-					g.InterpolationMode = mode;
-				}
-				else
-				{
-					g.DrawImage(item.IconImage, iconRect);
-				}
+				g.DrawImage(item.IconImage, iconRect);
 			}
 			Rectangle textRect = Rectangle.FromLTRB(r.Left + ICON_SIZE + 5, r.Top, r.Right, r.Bottom);
 			TextRenderer.DrawText(g, this.GetItemText(this.Items[index]), this.Font, textRect, foreColor,
@@ -281,16 +257,11 @@ namespace Cyvino.Components
 		}
 
 		/// <summary>
-		/// ドラッグ中は挿入位置を求めて線を描く
+		/// ドラッグ中は挿入位置を求める
 		/// </summary>
 		protected override void OnDragOver(DragEventArgs e)
 		{
-			int divide = this.CalcDividePoint(this.PointToClient(new Point(e.X, e.Y)));
-			if (divide != this.dragDividePoint)
-			{
-				this.dragDividePoint = divide;
-				this.Invalidate();
-			}
+			this.dragDividePoint = this.CalcDividePoint(this.PointToClient(new Point(e.X, e.Y)));
 			base.OnDragOver(e);
 		}
 
@@ -308,15 +279,11 @@ namespace Cyvino.Components
 		}
 
 		/// <summary>
-		/// 挿入位置の線を消す
+		/// 挿入位置を消す
 		/// </summary>
 		private void EndDividePoint()
 		{
-			if (this.dragDividePoint >= 0)
-			{
-				this.dragDividePoint = -1;
-				this.Invalidate();
-			}
+			this.dragDividePoint = -1;
 		}
 
 		/// <summary>
