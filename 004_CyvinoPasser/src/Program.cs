@@ -70,8 +70,9 @@ namespace Cyvino.Passer
 
         #region IME
         public static ImeLanguage Ime = new ImeLanguage();
-        public static GlobalHook ghook = new GlobalHook();
         #endregion
+
+        public static GlobalHook ghook = new GlobalHook();
 
         #region Macro
         public static SortedDictionary<string, MacroInfo> MacroDic = new SortedDictionary<string, MacroInfo>();
