@@ -26,8 +26,7 @@ namespace Cyvino.Passer
 			// Windows フォーム デザイナ サポートに必要です。
 			InitializeComponent();
 
-			// The hotkey box is wired once here, like the other hotkey boxes of the settings
-			// dialog: same accepted keys and the same focus handlers.
+			// 設定画面の他のホットキー入力欄と同じ受付キーとフォーカス処理
 			this.textBox_shortcut.AcceptKeys = SettingForm.AcceptKeyList;
 			this.textBox_shortcut.GotFocus += new System.EventHandler(SettingForm.hotKeyTextBox_GotFocus);
 			this.textBox_shortcut.LostFocus += new System.EventHandler(SettingForm.hotKeyTextBox_LostFocus);
@@ -74,7 +73,7 @@ namespace Cyvino.Passer
 
 		/// <summary>
 		/// 入力値を検査して SentenceInfo を作る。入力に誤りがあれば警告を表示して null を返す。
-		/// Group と Item はここでは設定しない。
+		/// Group はここでは設定しない。
 		/// </summary>
 		internal static SentenceInfo CreateSentenceInfo(Form owner, TextBox name, HotKeyTextBox shortcut, ComboBox type,
 			ComboBox macroName, List<string> macroIdList, TextBox args, TextBox value)
@@ -98,7 +97,7 @@ namespace Cyvino.Passer
 					info.Value = value.Text;
 					break;
 				case 2: // マクロ
-					// The combo lists names; the sentence stores the macro id (the MacroDic key).
+					// コンボボックスはマクロ名、定型文にはマクロ ID (MacroDic のキー) を保存する
 					int index = macroName.SelectedIndex;
 					if (index < 0 && !string.IsNullOrEmpty(macroName.Text))
 					{
@@ -111,7 +110,7 @@ namespace Cyvino.Passer
 					}
 					info.Type = 2;
 					info.Id = macroIdList[index];
-					// Value holds the macro's space-separated arguments, possibly empty.
+					// Value はマクロの引数 (空白区切り、空でもよい)
 					info.Value = args.Text;
 					break;
 			}
@@ -164,17 +163,16 @@ namespace Cyvino.Passer
 				this.comboBox_macroName, this.macroIdList, this.textBox_args, this.textBox_value);
 			if (info == null) return;
 
-			// The new sentence goes to the end of the group shown in the settings dialog. The
-			// 新規 button is disabled for group 0 (clipboard history), so this is never group 0.
+			// 設定画面で表示中のグループの末尾に追加する (グループ 0 では新規ボタンが無効)
 			int group = Program.SettingForm.SentenceRadio;
 			info.Group = group;
 
 			List<SentenceInfo> list = Program.SettingForm.SentenceGroupListTmp[group];
 			list.Add(info);
-			// refresh = true rebuilds the list box from the working copy before selecting.
+			// リストを作り直してから選択する
 			Program.SettingForm.RequestSentenceListViewSelect(group, list.Count - 1, true);
 
-			// Ends the dialog with OK (ShowDialog hides the form), as Cancel ends it with Cancel.
+			// OK でダイアログを閉じる
 			this.DialogResult = DialogResult.OK;
 		}
 

@@ -262,7 +262,6 @@ namespace Cyvino.Passer
 
 		#endregion
 
-		// SettingForm fills these before ShowDialog, so they are public fields.
 		/// <summary>編集元のリスト位置 (非表示)</summary>
 		public System.Windows.Forms.TextBox textBox_srcIndex;
 		/// <summary>編集元のグループ番号 (非表示)</summary>

@@ -91,13 +91,13 @@ namespace Cyvino.Passer
 				this.comboBox_macroName, this.macroIdList, this.textBox_args, this.textBox_value);
 			if (info == null) return;
 
-			// The entry is replaced in place: same group, same position.
+			// 同じグループの同じ位置で置き換える
 			int index = int.Parse(this.textBox_srcIndex.Text);
 			int group = int.Parse(this.textBox_srcGroup.Text);
 			info.Group = group;
 
 			Program.SettingForm.SentenceGroupListTmp[group][index] = info;
-			// refresh = true rebuilds the list box so the new name and icon are shown.
+			// 新しい名前とアイコンを表示するためリストを作り直す
 			Program.SettingForm.RequestSentenceListViewSelect(group, index, true);
 
 			this.DialogResult = DialogResult.OK;
