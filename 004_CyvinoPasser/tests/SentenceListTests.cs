@@ -81,5 +81,17 @@ namespace Cyvino.Passer.Tests
 			Desktop.Keys("press Right", "press Down", "press Tab");
 			Assert.True(Desktop.WaitFor(() => Desktop.Editor == "大阪府"), Desktop.Editor);
 		}
+
+		[Fact]
+		public void RomajiFollowsKeyboardSpelling()
+		{
+			// 検索に使うローマ字: ヘボン式、促音は子音を重ね、長音は打たず、全角英数は半角
+			Assert.Equal("gakkou", Program.Ime.GetRomaji("ガッコウ"));
+			Assert.Equal("kyasshu", Program.Ime.GetRomaji("キャッシュ"));
+			Assert.Equal("shachou no jimusho", Program.Ime.GetRomaji("しゃちょう の じむしょ"));
+			Assert.Equal("chizu tsukue fune", Program.Ime.GetRomaji("ちず つくえ ふね"));
+			Assert.Equal("kohi", Program.Ime.GetRomaji("コーヒー"));
+			Assert.Equal("abc1-x", Program.Ime.GetRomaji("ＡＢＣ１-X"));
+		}
 	}
 }

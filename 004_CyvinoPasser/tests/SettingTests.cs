@@ -295,7 +295,15 @@ namespace Cyvino.Passer.Tests
 				Assert.Null(C<Button>("button_icon", add).Image);
 				Click("button_cancel", add);
 			});
-			Assert.Equal(new[] { "URLを正しく入力してください", "URLを正しく入力してください", "ダウンロードエラー" }, messages);
+			Tab("Sentence");
+			Dialog<AddSentenceForm>(() => Click("sentence_button_new"), add => {
+				// 名前が無ければ OK は押せず、本文が無ければ警告する
+				Assert.False(C<Control>("button_ok", add).Enabled);
+				Set(add, "textBox_name", "空");
+				Click("button_ok", add);
+				Click("button_cancel", add);
+			});
+			Assert.Equal(new[] { "URLを正しく入力してください", "URLを正しく入力してください", "ダウンロードエラー", "テキストを入力してください" }, messages);
 			Click("button_ok");
 
 			Assert.True(Program.ReadCommandList() && Program.ReadEngineList());
