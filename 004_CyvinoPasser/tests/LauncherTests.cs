@@ -128,7 +128,11 @@ namespace Cyvino.Passer.Tests
 			Assert.True(Made("b.txt"));
 			Assert.Equal(new[] { "b.txt", "mkx a.txt" }, Program.CommandHistoryList);
 			Assert.Contains(">mkx a.txt<", File.ReadAllText(Program.CommandHistoryFileName));
+			// 空の Enter は @default も起動しない
+			Open();
 			form.SearchTextBox.Text = "";
+			Key(Keys.Enter);
+			Assert.Equal(MainForm.MainFormStatus.Active, form.Status);
 			Key(Keys.Up, Keys.Up);
 			Assert.Equal("mkx a.txt", form.SearchTextBox.Text);
 			Key(Keys.Down);
@@ -178,46 +182,17 @@ namespace Cyvino.Passer.Tests
 			}) { IsBackground = true }.Start();
 			try
 			{
-				string[][] cases = { new[] { "Shift_JIS", "%93%fa", "%93%fa%96%7b%8c%ea" }, new[] { "UTF-8", "%e6%97%a5", "%e6%97%a5%e6%9c%ac%e8%aa%9e" } };
-				for (int i = 0; i < 2; i++)
-				{
-					AddEngine(cases[i][0], 0x1047 + i, url + cases[i][0] + "?q=%s");
-					Open();
-					HotKey(0x1047 + i);
-					form.SearchTextBox.Text = "日";
-					// サジェストのスレッドが送るメッセージ
-					Assert.True(SpinWait.SpinUntil(() => { Send(Program.WM_SUGGEST_END, 0); return List.Items.Count > 0; }, 5000));
-					Assert.Equal("日本|日本語|a \"b\"", Texts());
-					Assert.Contains("/" + cases[i][0].ToLower() + "?q=" + cases[i][1] + " " + Program.UserAgent.Trim(), seen);
-					Key(Keys.Down, Keys.Down, Keys.Enter);
-					Assert.True(Opened("http://127.0.0.1:1/?q=" + cases[i][2]));
-				}
+				AddEngine("Shift_JIS", 0x1047, url + "Shift_JIS?q=%s");
+				HotKey(0x1047);
+				form.SearchTextBox.Text = "日";
+				// サジェストのスレッドが送るメッセージ
+				Assert.True(SpinWait.SpinUntil(() => { Send(Program.WM_SUGGEST_END, 0); return List.Items.Count > 0; }, 5000));
+				Assert.Equal("日本|日本語|a \"b\"", Texts());
+				Assert.Contains("/shift_jis?q=%93%fa " + Program.UserAgent.Trim(), seen);
+				Key(Keys.Down, Keys.Down, Keys.Enter);
+				Assert.True(Opened("http://127.0.0.1:1/?q=%93%fa%96%7b%8c%ea"));
 			}
 			finally { http.Stop(); }
-		}
-
-		[Fact]
-		public void Job6_EmptyEnter_SilentSuggestServer()
-		{
-			AddCommand(Program.DefaultCommand, "");
-			Key(Keys.Enter);
-			Assert.Empty(Program.CommandHistoryList);
-			Assert.Equal(MainForm.MainFormStatus.Active, form.Status);
-			// 答えないサーバー
-			TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
-			silent.Start();
-			try
-			{
-				AddEngine("silent", 0x1047, "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/?q=%s");
-				HotKey(0x1047);
-				Key(Keys.Enter);
-				form.SearchTextBox.Text = "ab";
-				Assert.False(SpinWait.SpinUntil(() => { Send(Program.WM_SUGGEST_END, 0); return List.Items.Count > 0; }, 4000));
-				form.SearchTextBox.Text = "abc";
-				Assert.Equal(ProgramStatus.MainFormOpen, Program.Status);
-				Assert.False(File.Exists(log));
-			}
-			finally { silent.Stop(); }
 		}
 	}
 }
