@@ -1,4 +1,4 @@
-using System.Windows.Forms;
+using System.Collections.Generic;
 using Xunit;
 
 namespace Cyvino.Passer.Tests
@@ -66,24 +66,13 @@ namespace Cyvino.Passer.Tests
 			Desktop.Keys("down LShift", "press Q", "up LShift");
 			Assert.True(Desktop.WaitFor(() => Desktop.Editor == "Q"), Desktop.Editor);
 
-			string caption = null;
-			Timer timer = new Timer();
-			timer.Interval = 200;
-			timer.Tick += delegate {
-				foreach (Form form in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
-				{
-					if (form != Program.MainForm && form != Program.SettingForm && form.Visible)
-					{
-						caption = form.Text;
-						form.Close();
-					}
-				}
-			};
-			timer.Start();
-			HotKey("M");
-			Assert.True(Desktop.WaitFor(() => caption != null));
-			timer.Stop();
-			Assert.Equal("マクロ実行エラー", caption);
+			List<string> messages = new List<string>();
+			using (TestData.CloseMessageBoxes(messages))
+			{
+				HotKey("M");
+				Assert.True(Desktop.WaitFor(() => messages.Count > 0));
+			}
+			Assert.Equal(new[] { "マクロが見つかりません\nID:No.Such.Macro" }, messages);
 			Assert.Equal(ProgramStatus.Waiting, Program.Status);
 		}
 	}

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
@@ -159,10 +158,7 @@ namespace Cyvino.Passer.Tests
 		[Fact]
 		public void Job5_SuggestAndSearchInEngineEncoding()
 		{
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-			free.Stop();
+			string url = TestData.FreeSite();
 			HttpListener http = new HttpListener();
 			http.Prefixes.Add(url);
 			http.Start();

@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 namespace Cyvino.Passer.Tests
@@ -85,11 +83,8 @@ namespace Cyvino.Passer.Tests
 		[Fact]
 		public void TranslateShowsTheServiceAnswerOrItsError()
 		{
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
-			Settings.Set("Passer.Macro.Translate.Url", "http://127.0.0.1:" + port + "/translate");
+			string site = TestData.FreeSite();
+			Settings.Set("Passer.Macro.Translate.Url", site + "translate");
 			Run("T", "good night");
 			Assert.True(Desktop.WaitFor(() => !Program.PopupForm.Loading));
 			string error = Program.PopupForm.Text;
@@ -98,7 +93,7 @@ namespace Cyvino.Passer.Tests
 			Assert.True(Desktop.WaitFor(() => Program.Status == ProgramStatus.Waiting));
 
 			string server = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "web", "server.py");
-			using (Process web = Process.Start(new ProcessStartInfo("python3", "\"" + server + "\" " + port) { UseShellExecute = false, RedirectStandardError = true }))
+			using (Process web = Process.Start(new ProcessStartInfo("python3", "\"" + server + "\" " + site.Split(':')[2].Trim('/')) { UseShellExecute = false, RedirectStandardError = true }))
 			{
 				web.ErrorDataReceived += delegate { };
 				web.BeginErrorReadLine();

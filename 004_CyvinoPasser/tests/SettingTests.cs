@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using Cyvino.Components;
@@ -21,7 +19,7 @@ namespace Cyvino.Passer.Tests
 		// TestData makes the test bin folder current
 		static readonly string Dir = TestData.Dir, Tool = Dir + "/my tool.exe", Ini = File.ReadAllText("Passer.ini");
 		readonly List<string> messages = new List<string>();
-		readonly Timer closer = new Timer { Interval = 100 };
+		readonly Timer closer;
 		readonly SettingForm form;
 
 		public SettingTests()
@@ -43,13 +41,7 @@ namespace Cyvino.Passer.Tests
 			Program.ReadCommandList();
 			Program.MainForm.ReadCommandList();
 			// Message boxes are closed and their text kept
-			closer.Tick += delegate {
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList()) {
-					messages.Add((string)f.GetType().GetField("msgbox_text", All).GetValue(f));
-					f.Close();
-				}
-			};
-			closer.Start();
+			closer = TestData.CloseMessageBoxes(messages);
 			((ToolStripItem)typeof(MainForm).GetField("toolStripMenuItem_setting", All).GetValue(Program.MainForm)).PerformClick();
 			Assert.True((form = Program.SettingForm).Visible);
 		}
@@ -123,15 +115,6 @@ namespace Cyvino.Passer.Tests
 			if (error != null) throw new Exception(typeof(T).Name, error);
 			Assert.True(done, typeof(T).Name + " did not open");
 			Assert.True(Program.SettingForm.Enabled, "設定 stays disabled after " + typeof(T).Name);
-		}
-
-		static string FreeSite()
-		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			string site = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
-			l.Stop();
-			return site;
 		}
 
 		static void Launcher() { Desktop.Keys("down RControl", "press Space", "up RControl"); Assert.True(Desktop.WaitFor(() => Program.Status == ProgramStatus.MainFormOpen)); }
@@ -231,7 +214,7 @@ namespace Cyvino.Passer.Tests
 		public void Job4_Engines()
 		{
 			Tab("Engine");
-			string site = FreeSite();
+			string site = TestData.FreeSite();
 			Process web = Process.Start(new ProcessStartInfo("python3", "../../../../../stubs/web/server.py " + site.Split(':')[2].Trim('/')) { UseShellExecute = false, RedirectStandardError = true });
 			try {
 				Desktop.WaitFor(() => false, 1000);
@@ -290,7 +273,7 @@ namespace Cyvino.Passer.Tests
 				Set(add, "textBox_name", "Bad", "textBox_url", "ftp://127.0.0.1/");
 				Click("button_icon_get", add);
 				Click("button_ok", add);
-				Set(add, "textBox_url", FreeSite());
+				Set(add, "textBox_url", TestData.FreeSite());
 				Click("button_icon_get", add);
 				Assert.Null(C<Button>("button_icon", add).Image);
 				Click("button_cancel", add);

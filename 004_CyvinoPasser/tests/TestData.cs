@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Windows.Forms;
 
 namespace Cyvino.Passer.Tests
 {
@@ -34,6 +39,34 @@ namespace Cyvino.Passer.Tests
 		public static void Write(string fileName, string body)
 		{
 			File.WriteAllText(Path.Combine(Dir, fileName), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Passer version=\"0.0\">" + body + "</Passer>");
+		}
+
+		/// <summary>
+		/// 開いたメッセージボックスを閉じてその文を texts に加えるタイマー (Dispose で止める)
+		/// </summary>
+		public static Timer CloseMessageBoxes(List<string> texts)
+		{
+			Timer closer = new Timer { Interval = 100 };
+			closer.Tick += delegate {
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList()) {
+					texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+					f.Close();
+				}
+			};
+			closer.Start();
+			return closer;
+		}
+
+		/// <summary>
+		/// 空いているポートの URL (http://127.0.0.1:ポート/)
+		/// </summary>
+		public static string FreeSite()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			string site = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
+			l.Stop();
+			return site;
 		}
 	}
 
