@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -25,7 +24,7 @@ namespace Cyvino.Passer.Tests
 			Directory.CreateDirectory(dir);
 			File.Delete(log = Path.Combine(dir, "browser.log"));
 			// 開いた文書と URL は xdg-open の代役が書く
-			Environment.SetEnvironmentVariable("PATH", Stubs() + "bin:" + Environment.GetEnvironmentVariable("PATH"));
+			Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/bin")) + ":" + Environment.GetEnvironmentVariable("PATH"));
 			Environment.SetEnvironmentVariable("PASSER_BROWSER_LOG", log);
 			Desktop.Start("");
 			Program.EngineList.Clear(); Program.EngineDic.Clear();
@@ -42,8 +41,6 @@ namespace Cyvino.Passer.Tests
 		{
 			form.DoVisibleChange(false);
 		}
-
-		static string Stubs([CallerFilePath] string here = "") { return Path.GetDirectoryName(here) + "/../../stubs/"; }
 
 		void Open() { Program.Status = ProgramStatus.MainFormOpen; form.Status = MainForm.MainFormStatus.Active; }
 
@@ -115,17 +112,20 @@ namespace Cyvino.Passer.Tests
 			AddCommand("mkx", "x-");
 			form.SearchTextBox.Text = "mk";
 			Assert.Equal("mk|mkx", Texts());
+			// 一覧から選んだコマンドを履歴に記録する
+			Key(Keys.Down, Keys.Down, Keys.Enter);
+			Assert.True(Made("x-"));
 			form.SearchTextBox.Text = "mkx a.txt";
 			Key(Keys.Enter);
-			Assert.True(Made("a.txt") && Made("x-"));
+			Assert.True(Made("a.txt"));
 			// @default が無ければ何も起動しない
 			form.SearchTextBox.Text = "b.txt";
 			Key(Keys.Enter);
-			Assert.Single(Program.CommandHistoryList);
+			Assert.Equal(new[] { "mkx a.txt", "mkx" }, Program.CommandHistoryList);
 			AddCommand(Program.DefaultCommand, "");
 			Key(Keys.Enter);
 			Assert.True(Made("b.txt"));
-			Assert.Equal(new[] { "b.txt", "mkx a.txt" }, Program.CommandHistoryList);
+			Assert.Equal(new[] { "b.txt", "mkx a.txt", "mkx" }, Program.CommandHistoryList);
 			Assert.Contains(">mkx a.txt<", File.ReadAllText(Program.CommandHistoryFileName));
 			// 空の Enter は @default も起動しない
 			Open();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using Xunit;
@@ -13,10 +14,11 @@ namespace Cyvino.Passer.Tests
 		private static readonly string[][] macros = {
 			new[] { "Text.ToUpper", "", "4145" }, new[] { "Text.ToLower", "", "4146" },
 			new[] { "Text.ToZenkaku", "", "4147" }, new[] { "Text.ToHankaku", "", "4148" },
-			new[] { "Text.Surround", "\"&lt;\" \"&gt;\"", "4149" }, new[] { "Text.Surround", "#", "4150" },
+			new[] { "Text.Surround", "\"&lt;\" \"&gt;\"", "4149" }, new[] { "Text.Surround", "#", "4150" }, new[] { "Text.Surround", "", "4179" },
 			new[] { "Text.ToSpace", "2", "4151" }, new[] { "Text.ToTab", "", "4152" },
 			new[] { "Text.DateTime", "", "4153" }, new[] { "Text.DateTime", "ggyy年M月", "4144" },
-			new[] { "Popup.Yomigana", "", "4185" }, new[] { "Google.Popup.Translate", "en ja", "4180" } };
+			new[] { "Popup.Yomigana", "", "4185" }, new[] { "Google.Popup.Translate", "en ja", "4180" },
+			new[] { "Google.Popup.Translate", "", "4181" } };
 
 		public MacroTests()
 		{
@@ -50,6 +52,8 @@ namespace Cyvino.Passer.Tests
 			Assert.Equal("abcXYZｱｲｳ", Run("D4", "abcＸＹＺｱｲｳ"));
 			Assert.Equal("<a>\n<b>", Run("D5", "a\nb"));
 			Assert.Equal("#a\nb", Run("D6", "a\n#b"));
+			// 引数が無い場合は文字列をそのまま戻す
+			Assert.Equal("a\nb", Run("S", "a\nb"));
 			Assert.Equal("  a\n   b\tc", Run("D7", "\ta\n \t b\tc"));
 			Assert.Equal("\ta\n\t\tb", Run("D8", "    a\n        b"));
 		}
@@ -102,6 +106,15 @@ namespace Cyvino.Passer.Tests
 				{
 					Run("T", "good night");
 					Assert.True(Desktop.WaitFor(() => !Program.PopupForm.Loading));
+					Assert.Equal("良い 夜", Program.PopupForm.Text);
+					// 引数が無い場合は英日翻訳
+					Desktop.Keys("press A");
+					Assert.True(Desktop.WaitFor(() => Program.Status == ProgramStatus.Waiting));
+					using (TestData.CloseMessageBoxes(new List<string>()))
+					{
+						Run("U", "good night");
+						Assert.True(Desktop.WaitFor(() => !Program.PopupForm.Loading));
+					}
 					Assert.Equal("良い 夜", Program.PopupForm.Text);
 				}
 				finally

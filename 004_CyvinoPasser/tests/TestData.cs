@@ -112,9 +112,17 @@ namespace Cyvino.Passer.Tests
 		}
 
 		/// <summary>
+		/// メッセージを処理しながら条件を待つ (8 秒まで)
+		/// </summary>
+		public static bool WaitFor(Func<bool> condition)
+		{
+			return WaitFor(condition, 8000);
+		}
+
+		/// <summary>
 		/// メッセージを処理しながら条件を待つ
 		/// </summary>
-		public static bool WaitFor(Func<bool> condition, int timeout = 8000)
+		public static bool WaitFor(Func<bool> condition, int timeout)
 		{
 			System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
 			while (!condition())
