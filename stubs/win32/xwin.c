@@ -226,8 +226,8 @@ static void *viewer_main(void *arg)
         XNextEvent(d, &ev);
         if (ev.type != evbase + XFixesSelectionNotify)
             continue;
-        /* Windows と同じく一回のコピーに一回だけ通知する: Mono の Clipboard.SetText は所有者を
-         * 一度消してから、同じ所有者・同じ時刻で何度も設定し直す */
+        /* One notification per copy, as on Windows: Mono's Clipboard.SetText clears the owner,
+         * then sets the same owner with the same time several times */
         XFixesSelectionNotifyEvent *sn = (XFixesSelectionNotifyEvent *)&ev;
         if (sn->owner == None || (sn->owner == last_owner && sn->selection_timestamp == last_time))
             continue;
