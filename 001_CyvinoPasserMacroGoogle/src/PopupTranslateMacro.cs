@@ -114,7 +114,7 @@ namespace Cyvino.Passer.Macro.Google
             {
                 this.str = str;
                 
-                if (args == null)
+                if (args == null || args.Length == 0)
                 {
                     // "%7C" is the URL-encoded "|" separating source and target language. With no
                     // args the pair is "en|ja"; with one arg the target defaults to ja. Any other
@@ -144,9 +144,10 @@ namespace Cyvino.Passer.Macro.Google
                 AsyncCallback writeCallback = new AsyncCallback(this.WriteCallBack);
                 req.BeginGetRequestStream(writeCallback, req);
                 // Blocks this thread until WriteCallBack has written and closed the request body;
-                // calling BeginGetResponse before the body is complete would break the request. If
-                // WriteCallBack throws, Set is never reached and this wait does not return.
+                // calling BeginGetResponse before the body is complete would break the request.
+                // WriteCallBack sets it on failure too, and the reset re-arms it for the next call.
                 allDone.WaitOne();
+                allDone.Reset();
 
 
                 //非同期受信(HTTPヘッダと本文)
@@ -230,7 +231,18 @@ namespace Cyvino.Passer.Macro.Google
             HttpWebRequest req = (HttpWebRequest)ar.AsyncState;
         
             //ストリームを取得
-            StreamWriter sw = new StreamWriter(req.EndGetRequestStream(ar));
+            Stream stream;
+            try
+            {
+                stream = req.EndGetRequestStream(ar);
+            }
+            catch (WebException)
+            {
+                // 接続できない場合は、同じ例外が応答の読み込み (ReadCallBack) で結果として報告される
+                allDone.Set();
+                return;
+            }
+            StreamWriter sw = new StreamWriter(stream);
             //POSTデータを作成
             string postData = "v=1.0&langpair=" + pair + "&q=" + HttpUtility.UrlEncode(str);
 
@@ -243,8 +255,7 @@ namespace Cyvino.Passer.Macro.Google
         }
 
         /// <summary>
-        /// Created unsignaled and never reset, so it only gates the first call; a second
-        /// ExecuteAsync on the same instance would pass the wait immediately.
+        /// Created unsignaled and reset after each wait, so it gates every call.
         /// </summary>
         private ManualResetEvent allDone = new ManualResetEvent(false);
 

@@ -147,6 +147,9 @@ namespace Cyvino.Passer.Macro.Text
 						}
 					}
 				}
+			} else {
+				// 引数が無い場合は文字列をそのまま返す
+				sb = sb.Append(str).Append(EOL);
 			}
 			// 最後の改行を削除
 			sb = sb.Remove(sb.Length - EOL.Length, EOL.Length);

@@ -133,8 +133,8 @@ namespace Cyvino.Passer.Macro.Text
 						break;
 					}
 				}
-				// A line made only of spaces drops any leftover under num, because the loop ends
-				// without a flush.
+				// A line made only of spaces keeps the spaces left under num.
+				sb.Append(' ', ctmp);
 				sb.Append(Environment.NewLine);
 			}
 			
