@@ -270,8 +270,8 @@ namespace Cyvino.Passer
 
     private string ExtractCommandName( string filename )
     {
+      // A bare file name gives -1, so the name starts at 0.
       int pos = filename.LastIndexOfAny( new char[] { '\\', '/' } );
-      if( pos == -1 ) pos = 0;
 
       // For example, "C:\Tools\my app.exe" gives "my app"; the space is replaced by an underscore
       // later.

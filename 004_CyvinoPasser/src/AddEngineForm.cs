@@ -25,7 +25,9 @@ namespace Cyvino.Passer {
 
 		public void Init() {
 			textBox_name.Text = "";
+			textBox_url.Text = "";
 			textBox_searchUrl.Text = "";
+			textBox_suggestUrl.Text = "";
 			textBox_display.Text = "";
 			textBox_shortcut.HotKeycode = 0;
 			button_icon.Image = null;

@@ -674,8 +674,8 @@ namespace Cyvino.Passer
         /// <summary>
         /// Starts at a modifier-down record at si and looks for its matching up (VkCode 9, same
         /// key). Nested modifier-downs are handled recursively. If everything between the pair is
-        /// text (VkCode 0), both records are removed. Returns the index to resume from, which is
-        /// never below si.
+        /// text (VkCode 0) or a nested pair that was removed, both records are removed. Returns the
+        /// index to resume from, which is never below si.
         /// </summary>
         private int Parse_6_1(int si)
         {
@@ -688,10 +688,12 @@ namespace Cyvino.Passer
                 KeyRecordInfo info = RecordList[index];
 
                 // A nested modifier-down is resolved first, and scanning goes on from the index it
-                // returns.
+                // returns. A nested pair that is kept is not text, so this pair is kept too.
                 if(8 == info.VkCode)
                 {
+                    int count = RecordList.Count;
                     index = Parse_6_1(index);
+                    if(RecordList.Count == count) textinput = false;
                 }
 
                 else if(info.Keycode == key && 9 == info.VkCode)

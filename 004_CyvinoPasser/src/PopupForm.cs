@@ -131,10 +131,10 @@ namespace Cyvino.Passer
 		{
 			Point location = Location;
 			Rectangle screenRectangle = Screen.FromPoint(Location).WorkingArea;
-			// The form is only moved left or up when it would run past the working area. It is
-			// never moved right or down.
-			if (Location.X + Size.Width > screenRectangle.Width) location.X = screenRectangle.Width - Size.Width;
-			if (Location.Y + Size.Height > screenRectangle.Height) location.Y = screenRectangle.Height - Size.Height;
+			// The form is only moved left or up when it would run past the working area's right or
+			// bottom edge. It is never moved right or down.
+			if (Location.X + Size.Width > screenRectangle.Right) location.X = screenRectangle.Right - Size.Width;
+			if (Location.Y + Size.Height > screenRectangle.Bottom) location.Y = screenRectangle.Bottom - Size.Height;
 			Location = location;
 		}
 

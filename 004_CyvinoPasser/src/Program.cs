@@ -925,8 +925,14 @@ namespace Cyvino.Passer
                 {
                     buf[0] = c;
                     byte[] b = enc.GetBytes(buf);
-                    // Other characters are converted to Shift_JIS, and the two bytes are posted as
-                    // two WM_CHAR messages with the lead byte first.
+                    // Other characters are converted to Shift_JIS. A one-byte character (half-width
+                    // katakana) is posted as one WM_CHAR; two bytes are posted as two WM_CHAR
+                    // messages with the lead byte first.
+                    if (b.Length == 1)
+                    {
+                        Win32.SendMessage(hWnd, Win32.WM_CHAR, (IntPtr)b[0], IntPtr.Zero);
+                        continue;
+                    }
                     char wc = (char)((b[0] << 8) + b[1]);
                     Win32.SendMessage(hWnd, Win32.WM_CHAR, (IntPtr)(wc >> 8), (IntPtr)0);
                     Win32.SendMessage(hWnd, Win32.WM_CHAR, (IntPtr)(wc & 0x00FF), (IntPtr)0);
@@ -1178,8 +1184,9 @@ namespace Cyvino.Passer
             }
             // ファイルを追加
             commandDic.Add(info.Name, info);
-            // commandList may be null when only the dictionary is to be filled.
-            if (commandList != null)
+            // commandList may be null when only the dictionary is to be filled. A name that is
+            // already listed keeps its place.
+            if (commandList != null && !commandList.Contains(info.Name))
             {
                 commandList.Add(info.Name);
             }
@@ -1579,9 +1586,9 @@ namespace Cyvino.Passer
             MacroNameDic.Clear();
 
             string interfaceName = typeof(IMacro).FullName;
-            // Every .exe in the working directory is loaded and scanned for IMacro
+            // Every .exe in the folder that holds Passer.exe is loaded and scanned for IMacro
             // implementations. A macro is registered only if its Test() returns true.
-            string[] pathList = Directory.GetFiles(@".\", "*.exe");
+            string[] pathList = Directory.GetFiles(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "*.exe");
 
             try
             {
@@ -2275,7 +2282,10 @@ namespace Cyvino.Passer
                 // Bitmap.
                 encoder.Frames.Add(BitmapFrame.Create(o.Thumbnail.SmallBitmapSource));
                 encoder.Save(stream);
-                bitmap = new System.Drawing.Bitmap(System.Drawing.Image.FromStream(stream));
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                {
+                    bitmap = new System.Drawing.Bitmap(image);
+                }
             }
             ShellIconDic.Add(o.ParsingName, bitmap);
 

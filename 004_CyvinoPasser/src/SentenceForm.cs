@@ -111,9 +111,13 @@ namespace Cyvino.Passer
                 return;
             }
             // Executing is set before the clipboard write, then SentenceFormOpen just before
-            // hiding, so other code sees the right state at each step.
+            // hiding, so other code sees the right state at each step. An empty text is not
+            // copied (the clipboard takes no empty text), but the list still closes.
             Program.Status = ProgramStatus.Executing;
-            Clipboard.SetText(si.Value);
+            if (!string.IsNullOrEmpty(si.Value))
+            {
+                Clipboard.SetText(si.Value);
+            }
             // ツールチップを消す
             Program.Status = ProgramStatus.SentenceFormOpen;
             Program.HideToolTip();

@@ -1003,7 +1003,7 @@ namespace Cyvino.Passer {
 			Win32.ImageList_DragLeave(this.Handle);
 
 			// Drag元のデータ形式名を取得
-			int src = (int)(e.Data.GetData(typeof(int)));
+			if(!(e.Data.GetData(typeof(int)) is int src)) return;
 
 			//ドロップされたPointを取得
 			Point p = this.sentence_iconListBox.PointToClient(Control.MousePosition);
@@ -1239,7 +1239,7 @@ namespace Cyvino.Passer {
 			Win32.ImageList_DragLeave(this.Handle);
 
 			// Drag元のデータ形式名を取得
-			int src = (int)(e.Data.GetData(typeof(int)));
+			if(!(e.Data.GetData(typeof(int)) is int src)) return;
 
 			//ドロップされたPointを取得
 			Point p = this.command_iconListBox.PointToClient(Control.MousePosition);
@@ -1359,7 +1359,7 @@ namespace Cyvino.Passer {
 			Win32.ImageList_DragLeave(this.Handle);
 
 			// Drag元のデータ形式名を取得
-			int src = (int)(e.Data.GetData(typeof(int)));
+			if(!(e.Data.GetData(typeof(int)) is int src)) return;
 
 			//ドロップされたPointを取得
 			Point p = this.engine_iconListBox.PointToClient(Control.MousePosition);
@@ -1469,12 +1469,13 @@ namespace Cyvino.Passer {
 			// The entry is removed by the position IndexOf finds, not by key lookup.
 			engineListTmp.RemoveAt(indexTmp); //もしかしたら、EngineList.ContainsKeyの中でアイテムが足りないやつがあるかもしれないので、Indexで削除
 
-			// A deleted engine is not dropped from the list. It is renamed with an "@" prefix,
-			// marked Removed and moved to the end. ReadEngineList(true) then hides it, but
-			// ReflectEngineList still writes it back under the new name.
-			engineListTmp.Add("@" + this.engine_iconListBox.Text); //終わりに移動する （あとで入れ替えを可能にしたので、半角キーは効かない。
+			// A deleted engine is not dropped from the list. It is renamed "@" + its Id (unique, so
+			// an engine of the same name can be added and deleted again), marked Removed and moved
+			// to the end. ReadEngineList(true) then hides it, but ReflectEngineList still writes it
+			// back under the new name.
+			engineListTmp.Add("@" + engineDicTmp[key].Id); //終わりに移動する （あとで入れ替えを可能にしたので、半角キーは効かない。
 			EngineInfo info = engineDicTmp[key];
-			info.Name = "@" + this.engine_iconListBox.Text;
+			info.Name = "@" + info.Id;
 			info.Removed = true;
 			// The dictionary key is the engine Name. After the rename the entry has to be removed
 			// and added again under "@"+name, or later lookups by name will miss it.

@@ -21,7 +21,8 @@ namespace Cyvino.Passer {
             
             ((IPersistFile)shellLinkW).Load(ShortCutFile, (uint)Win32.STGM_READ);
 			// 内部でリンク解決処理(外部リンク先がアクセスできない場合はネットワークドライブアクセス時間が必要)
-            shellLinkW.Resolve(IntPtr.Zero, 2u);
+			// SLR_NO_UI | SLR_ANY_MATCH: リンク先が見つからなくてもダイアログは出さない
+            shellLinkW.Resolve(IntPtr.Zero, 3u);
 		}
 		
 		// .NET Framework COM InterOpモード

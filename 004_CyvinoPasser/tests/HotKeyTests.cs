@@ -12,7 +12,7 @@ namespace Cyvino.Passer.Tests
 		{
 			Desktop.Start("<Group id=\"1\" name=\"1\">"
 				+ "<Sentence><Name>text</Name><Type>0</Type><Shortcut>4170</Shortcut><Value>日本語のテキスト</Value></Sentence>"
-				+ "<Sentence><Name>script</Name><Type>1</Type><Shortcut>4171</Shortcut><Value>abc${Enter}日本語$${Tab}</Value></Sentence>"
+				+ "<Sentence><Name>script</Name><Type>1</Type><Shortcut>4171</Shortcut><Value>abc${Enter}日本語ｱ$${Tab}</Value></Sentence>"
 				+ "<Sentence><Name>macro</Name><Id>No.Such.Macro</Id><Type>2</Type><Shortcut>4173</Shortcut><Value /></Sentence>"
 				+ "</Group>");
 		}
@@ -40,7 +40,7 @@ namespace Cyvino.Passer.Tests
 			Assert.True(Desktop.WaitFor(() => Program.Status == ProgramStatus.Waiting));
 			Desktop.Editor = "";
 			HotKey("K");
-			Assert.True(Desktop.WaitFor(() => Desktop.Editor == "abc\n日本語${Tab}"), Desktop.Editor);
+			Assert.True(Desktop.WaitFor(() => Desktop.Editor == "abc\n日本語ｱ${Tab}"), Desktop.Editor);
 		}
 
 		[Fact]
@@ -49,10 +49,11 @@ namespace Cyvino.Passer.Tests
 			// 記録開始のホットキーの RControl は記録が始まってから離す
 			Desktop.Keys("down RControl", "press R");
 			Assert.True(Desktop.WaitFor(() => Program.Status == ProgramStatus.KeyRecoding));
-			Desktop.Keys("up RControl", "press A", "down LShift", "press B", "up LShift", "press Enter");
+			// 修飾キー二つとキーの組合せは両方の修飾キーを残す
+			Desktop.Keys("up RControl", "press A", "down LShift", "press B", "up LShift", "press Enter", "down LShift", "down LControl", "press Q", "up LControl", "up LShift");
 			HotKey("R");
 			Assert.True(Desktop.WaitFor(() => Program.KeyRecordString != null && Program.Status == ProgramStatus.Waiting));
-			Assert.Equal("aB${Enter}", Program.KeyRecordString);
+			Assert.Equal("aB${Enter}${LShift+}${LControl+}${Q}${LControl-}${LShift-}", Program.KeyRecordString);
 			Desktop.Editor = "";
 			HotKey("P");
 			Assert.True(Desktop.WaitFor(() => Desktop.Editor == "aB\n"), Desktop.Editor);

@@ -15,6 +15,7 @@ namespace Cyvino.Passer.Tests
 				+ "<Sentence><Name>東京</Name><Type>0</Type><Shortcut>4177</Shortcut><Value>東京都</Value></Sentence>"
 				+ "<Sentence><Name>大阪</Name><Type>0</Type><Shortcut>4177</Shortcut><Value>大阪府</Value></Sentence>"
 				+ "<Sentence><Name>京都</Name><Type>1</Type><Shortcut>0</Shortcut><Value>kyo${Enter}</Value></Sentence>"
+				+ "<Sentence><Name>空欄</Name><Type>0</Type><Shortcut>0</Shortcut><Value /></Sentence>"
 				+ "</Group><Group id=\"2\" name=\"空\" />");
 			Program.SentenceSelectedGroup = 1;
 		}
@@ -62,6 +63,12 @@ namespace Cyvino.Passer.Tests
 			// Ctrl はリストが閉じるまで押したまま
 			Desktop.Keys("press Down", "down LControl", "press C");
 			Assert.True(Desktop.WaitFor(() => Program.Status == ProgramStatus.Waiting));
+			Desktop.Keys("up LControl");
+			Assert.Equal("大阪府", Clipboard.GetText());
+			// 空の文章はコピーせずに閉じる
+			Open("C");
+			Desktop.Keys("press Down", "press Down", "press Down", "down LControl", "press C");
+			Assert.True(Desktop.WaitFor(() => Program.Status == ProgramStatus.Waiting && !Program.SentenceForm.Visible));
 			Desktop.Keys("up LControl");
 			Assert.Equal("大阪府", Clipboard.GetText());
 			Open("C");

@@ -232,6 +232,9 @@ namespace Cyvino.Passer.Tests
 			Dialog<EditEngineForm>(() => Click("engine_button_edit"), edit => { Set(edit, "textBox_name", "Dictionary"); Click("button_ok", edit); });
 			list.SelectedIndex = 0;
 			Click("engine_button_delete");
+			// 削除した名前でもう一度追加して削除できる
+			Dialog<AddEngineForm>(() => Click("engine_button_new"), add => { Set(add, "textBox_name", "Wiki", "textBox_url", site); Click("button_ok", add); });
+			Click("engine_button_delete");
 			Click("button_ok");
 
 			// OK has read EngineList.xml and engine\<Id> back
@@ -279,6 +282,9 @@ namespace Cyvino.Passer.Tests
 				Click("button_cancel", add);
 			});
 			Tab("Sentence");
+			// 並べ替えの一覧にファイルを落としても何も起こらない
+			Drop(C<IconListBox>("sentence_iconListBox"), new DataObject(DataFormats.FileDrop, new[] { Tool }), 0);
+			Drop(C<IconListBox>("engine_iconListBox"), new DataObject(DataFormats.FileDrop, new[] { Tool }), 0);
 			Dialog<AddSentenceForm>(() => Click("sentence_button_new"), add => {
 				// 名前が無ければ OK は押せず、本文が無ければ警告する
 				Assert.False(C<Control>("button_ok", add).Enabled);

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -17,7 +19,8 @@ namespace Cyvino.Passer.Tests
 		public void StartUpReadsEveryDataFile()
 		{
 			TestData.Write("CommandList.xml",
-				"<CommandList><Command><Name>touch</Name><Target>/usr/bin/touch</Target><Path>/tmp</Path><Arguments /></Command></CommandList>");
+				"<CommandList><Command><Name>touch</Name><Target>/usr/bin/touch</Target><Path>/tmp</Path><Arguments /></Command>"
+				+ "<Command><Name>touch</Name><Target>/usr/bin/touch</Target><Path>/</Path><Arguments /></Command></CommandList>");
 			TestData.Write("CommandHistoryList.xml",
 				"<CommandHistoryList><CommandHistory><Command>touch a</Command></CommandHistory></CommandHistoryList>");
 			TestData.Write("SentenceList.xml",
@@ -35,12 +38,22 @@ namespace Cyvino.Passer.Tests
 
 			Assert.True(Program.ReadCommandList(), "ReadCommandList");
 			Assert.True(Program.ReadCommandHistoryList(), "ReadCommandHistoryList");
-			Assert.True(Program.ReadMacroList(), "ReadMacroList");
+			// マクロは Passer.exe のフォルダから探す (カレントフォルダの実行ファイルは読まない)
+			bool macros;
+			Directory.SetCurrentDirectory(TestData.Dir);
+			File.WriteAllText(TestData.Dir + "/other.exe", "");
+			using (TestData.CloseMessageBoxes(new List<string>()))
+			{
+				macros = Program.ReadMacroList();
+			}
+			Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+			Assert.True(macros, "ReadMacroList");
 			Assert.True(Program.ReadSentenceList(), "ReadSentenceList");
 			Assert.True(Program.ReadEngineList(), "ReadEngineList");
 			Program.ReadSetting();
 
-			Assert.Equal("/usr/bin/touch", Program.CommandDic["touch"].Target);
+			// 同じ名前のコマンドは後のものが残り、一覧には一度だけ載る
+			Assert.Equal("touch/", string.Join(",", Program.CommandList) + Program.CommandDic["touch"].Path);
 			Assert.Equal("touch a", Program.CommandHistoryList[0]);
 			// 004 の 7 個と 003 から取り込んだ 3 個
 			Assert.Equal(10, Program.MacroDic.Count);

@@ -29,7 +29,7 @@ namespace Cyvino.Passer.Tests
 			}
 			string bin = AppDomain.CurrentDomain.BaseDirectory;
 			File.Copy(Path.Combine(bin, "Passer.ini"), Program.SettingFileName, true);
-			// ReadMacroList はカレントフォルダの *.exe からマクロを探す
+			// テストは Passer.ini などをテストの bin フォルダから読む
 			Directory.SetCurrentDirectory(bin);
 		}
 

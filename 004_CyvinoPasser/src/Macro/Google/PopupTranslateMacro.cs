@@ -111,7 +111,7 @@ namespace Cyvino.Passer.Macro.Google
 				this.str = str;
 
 				//翻訳言語ペア取得
-				if (args == null) {
+				if (args == null || args.Length == 0) {
 					//引数がなければ、英日翻訳
 					pair = "en%7Cja";
 				} else if (args.Length == 1) {

@@ -123,6 +123,8 @@ namespace Cyvino.Passer.Macro.Text
 					}
 				}
 
+				// A line made only of spaces keeps the spaces left under oLen.
+				oBuild.Append(' ', oSpc);
 				oBuild.Append(Environment.NewLine);
 			}
 
