@@ -7,7 +7,7 @@ set -e
 here="$(cd "$(dirname "$0")" && pwd)"
 make -s -C "$here/stubs/win32"
 [ -f "$here/stubs/WindowsAPICodePack/bin/Microsoft.WindowsAPICodePack.Shell.dll" ] || dotnet build -v q "$here/stubs/WindowsAPICodePack" >/dev/null
-[ -f "$here/004_CyvinoPasser/bin/Passer.exe" ] || dotnet build -v q "$here/004_CyvinoPasser/src/Passer.csproj"
+[ -f "$here/CyvinoPasser/bin/Passer.exe" ] || dotnet build -v q "$here/CyvinoPasser/src/Passer.csproj"
 export DISPLAY="${DISPLAY:-:99}"
 if ! xdpyinfo >/dev/null 2>&1; then
 	Xvfb "$DISPLAY" -screen 0 1280x1024x24 >/dev/null 2>&1 &
@@ -26,5 +26,5 @@ export PATH="$here/stubs/bin:$PATH"
 export MONO_IOMAP=all
 export FONTCONFIG_FILE="$here/stubs/fonts.conf"
 export LD_PRELOAD="$here/stubs/win32/libpathmap.so"
-cd "$here/004_CyvinoPasser/bin"
+cd "$here/CyvinoPasser/bin"
 exec mono Passer.exe

@@ -13,4 +13,4 @@ tmp="$(mktemp -d)"
 trap 'rm -rf "$tmp"' EXIT
 export PASSER_TARGET="$tmp/target.txt" PASSER_KEYBOARD="$tmp/keyboard"
 : > "$PASSER_KEYBOARD"
-xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test 004_CyvinoPasser/tests "$@"
+xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test CyvinoPasser/tests "$@"
