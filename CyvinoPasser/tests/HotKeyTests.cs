@@ -56,7 +56,8 @@ namespace Cyvino.Passer.Tests
 			Assert.Equal("aB${Enter}${LShift+}${LControl+}${Q}${LControl-}${LShift-}", Program.KeyRecordString);
 			Desktop.Editor = "";
 			HotKey("P");
-			Assert.True(Desktop.WaitFor(() => Desktop.Editor == "aB\n"), Desktop.Editor);
+			// 再生の終わり (LShift を離す) まで待つ
+			Assert.True(Desktop.WaitFor(() => Desktop.Editor == "aB\n" && Program.Status == ProgramStatus.Waiting), Desktop.Editor);
 		}
 
 		[Fact]

@@ -31,15 +31,22 @@ namespace Cyvino.Passer.Tests
 			Program.CommandList.Clear(); Program.CommandDic.Clear(); Program.CommandHistoryList.Clear();
 			// 常駐している MainForm (フックの送り先) を最初の検索エンジンに戻して使う
 			form = Program.MainForm;
-			Program.Main_MemorizeEngine = false;
-			form.ReadSetting();
-			Program.Main_MemorizeEngine = true;
+			FirstEngine();
 			Open();
 		}
 
 		public void Dispose()
 		{
 			form.DoVisibleChange(false);
+			// 後のテストのランチャーも最初の検索エンジン (コマンド) から始まる
+			FirstEngine();
+		}
+
+		void FirstEngine()
+		{
+			Program.Main_MemorizeEngine = false;
+			form.ReadSetting();
+			Program.Main_MemorizeEngine = true;
 		}
 
 		void Open() { Program.Status = ProgramStatus.MainFormOpen; form.Status = MainForm.MainFormStatus.Active; }
@@ -74,7 +81,7 @@ namespace Cyvino.Passer.Tests
 		bool Made(string name) { return SpinWait.SpinUntil(() => File.Exists(Path.Combine(dir, name)), 5000); }
 
 		[Fact]
-		public void Job1_MemorizedEngine_EngineList_EscHides()
+		public void MemorizedEngineEngineListAndEscHides()
 		{
 			HotKey(0x1046);
 			form.ReadSetting();
@@ -92,7 +99,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job2_EngineHotKeysSwitchAndCycle()
+		public void EngineHotKeysSwitchAndCycle()
 		{
 			AddEngine("A", 0x1047, null);
 			AddEngine("B", 0x1047, null);
@@ -106,7 +113,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job3_Commands_DefaultCommand_History()
+		public void CommandsDefaultCommandAndHistory()
 		{
 			AddCommand("mk", "");
 			AddCommand("mkx", "x-");
@@ -139,7 +146,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job4_FileSearchListsEntersFoldersOpensFiles()
+		public void FileSearchListsEntersFoldersOpensFiles()
 		{
 			string root = Path.Combine(dir, "files");
 			Directory.CreateDirectory(Path.Combine(root, "sub"));
@@ -156,7 +163,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job5_SuggestAndSearchInEngineEncoding()
+		public void SuggestAndSearchInEngineEncoding()
 		{
 			string url = TestData.FreeSite();
 			HttpListener http = new HttpListener();

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Cyvino.Components;
+using Cyvino.Utils;
 using Xunit;
 
 namespace Cyvino.Passer.Tests
@@ -36,8 +37,8 @@ namespace Cyvino.Passer.Tests
 			File.WriteAllText(Tool, "");
 			TestData.Write("CommandList.xml", commands);
 			TestData.Write("EngineList.xml", engines);
-			Desktop.Start("<Group id=\"0\" name=\"\">" + S("clip", "clip text") + "</Group><Group id=\"1\" name=\"1\">" + S("おはよう", "a")
-				+ S("署名", "山田") + S("大文字", "", "2", "Cyvino.Passer.Macro.Text.ToUpper") + "</Group>");
+			Desktop.Start("<Group id=\"0\" name=\"\">" + SentenceXml("clip", "clip text") + "</Group><Group id=\"1\" name=\"1\">" + SentenceXml("おはよう", "a")
+				+ SentenceXml("署名", "山田") + SentenceXml("大文字", "", "2", "Cyvino.Passer.Macro.Text.ToUpper") + "</Group>");
 			Program.ReadCommandList();
 			Program.MainForm.ReadCommandList();
 			// Message boxes are closed and their text kept
@@ -60,15 +61,15 @@ namespace Cyvino.Passer.Tests
 		}
 
 		static string Exe(string name) { return Dir + "/" + name + ".exe"; }
-		static string S(string name, string value, string type = "0", string id = "") { return "<Sentence><Name>" + name + "</Name><Id>" + id + "</Id><Type>" + type + "</Type><Shortcut>0</Shortcut><Value>" + value + "</Value></Sentence>"; }
+		static string SentenceXml(string name, string value, string type = "0", string id = "") { return "<Sentence><Name>" + name + "</Name><Id>" + id + "</Id><Type>" + type + "</Type><Shortcut>0</Shortcut><Value>" + value + "</Value></Sentence>"; }
 		static T C<T>(string name, Control parent = null) where T : Control { return (T)(parent ?? Program.SettingForm).Controls.Find(name, true)[0]; }
 		static void Click(string name, Control parent = null) { C<Button>(name, parent).PerformClick(); }
 		static void Tab(string name) { C<TabControl>("tabControl").SelectTab("tabPage" + name); }
 		static void Raise(Control c, string method, object e) { c.GetType().GetMethod(method, All).Invoke(c, new[] { e }); }
 		static void Set(Control parent, params string[] fields) { for (int i = 0; i < fields.Length; i += 2) C<Control>(fields[i], parent).Text = fields[i + 1]; }
 
-		// What the keyboard hook sends a focused hotkey box: WM_USER_KEYDOWN, WM_KEYDOWN, modifier bits | key
-		static void Press(Control box, int code) { Raise(box, "WndProc", Message.Create(box.Handle, 0x8001, (IntPtr)0x100, (IntPtr)code)); }
+		// What the keyboard hook sends a focused hotkey box: modifier bits | key
+		static void Press(Control box, int code) { Raise(box, "WndProc", Message.Create(box.Handle, (int)Win32.WMessages.WM_USER_KEYDOWN, (IntPtr)(int)Win32.WMessages.WM_KEYDOWN, (IntPtr)code)); }
 
 		// Focuses a hotkey box and types on the stand-in keyboard (again if a late X focus event took the focus away)
 		static void Type(string box, string mods, string key)
@@ -127,7 +128,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job1_HotKeys()
+		public void HotKeys()
 		{
 			Tab("Setting");
 			Type("Main", "LControl LShift", "V");
@@ -145,7 +146,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job2_Commands()
+		public void Commands()
 		{
 			Tab("Command");
 			IconListBox list = C<IconListBox>("command_iconListBox");
@@ -183,7 +184,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job3_Sentences()
+		public void Sentences()
 		{
 			Tab("Sentence");
 			AddSentence("住所", 0x104A, 0, "東京都");
@@ -211,7 +212,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job4_Engines()
+		public void Engines()
 		{
 			Tab("Engine");
 			string site = TestData.FreeSite();
@@ -250,7 +251,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job5_MacroList()
+		public void MacroList()
 		{
 			Tab("Macro");
 			ListBox list = C<ListBox>("macro_iconListBox");
@@ -260,7 +261,7 @@ namespace Cyvino.Passer.Tests
 		}
 
 		[Fact]
-		public void Job6_Mistakes()
+		public void Mistakes()
 		{
 			Tab("Command");
 			Dialog<AddCommandForm>(() => Click("command_button_new"), add => {

@@ -55,7 +55,7 @@ namespace Cyvino.Passer.Tests
 			// 同じ名前のコマンドは後のものが残り、一覧には一度だけ載る
 			Assert.Equal("touch/", string.Join(",", Program.CommandList) + Program.CommandDic["touch"].Path);
 			Assert.Equal("touch a", Program.CommandHistoryList[0]);
-			// 004 の 7 個と 003 から取り込んだ 3 個
+			// Passer.exe 本来の 7 個と、テキストマクロのプラグインから取り込んだ 3 個
 			Assert.Equal(10, Program.MacroDic.Count);
 			Assert.Contains("Cyvino.Passer.Macro.Text.ToZenkaku", Program.MacroDic.Keys);
 			Assert.Equal("クリップボード", Program.sentenceGroupName[0]);

@@ -62,10 +62,10 @@ namespace Cyvino.Passer.Tests
 		/// </summary>
 		public static string FreeSite()
 		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			string site = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
-			l.Stop();
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			string site = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+			listener.Stop();
 			return site;
 		}
 	}

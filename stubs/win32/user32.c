@@ -220,7 +220,7 @@ API HWND SetClipboardViewer(HWND h)
     if (h) {
         x_viewer_add(h);
         /* Windows sends the new viewer one WM_DRAWCLIPBOARD at once. */
-        x_post(h, 0x0308, 0, 0);
+        x_post(h, WM_DRAWCLIPBOARD, 0, 0);
     }
     return 0;
 }
