@@ -184,7 +184,7 @@ namespace Cyvino.Passer
         /// optional sign selects down or up.
         /// </summary>
         private static Regex regex = new Regex(@"\$\{([a-zA-Z0-9]+)(\+|\-)?\}");
-        private static string regexStr;
+        private static string replaceInput;
         #endregion
 
         #region Sentence アイコン
@@ -282,12 +282,12 @@ namespace Cyvino.Passer
             // The search starts one past the selected engine and wraps around. Repeating the same
             // hotkey therefore cycles through engines that share it. The selected engine itself is
             // never examined. For example, with 5 engines and 3 selected, the order is 4, 0, 1, 2.
-            int s = MainForm.SelectedEngineIndex;
+            int selected = MainForm.SelectedEngineIndex;
             int defaultLength = DefaultEngineList.Count;
             int allLength = defaultLength + EngineList.Count;
             for (int i = 1; i < allLength; i++)
             {
-                int n = s + i;
+                int n = selected + i;
                 if (n >= allLength)
                 {
                     n -= allLength;
@@ -325,7 +325,7 @@ namespace Cyvino.Passer
             // default, saved and still-unsaved (SettingForm.EngineDicTmp) engine, because it also
             // names the engine's icon file.
             string id;
-            bool flag;
+            bool idInUse;
             Random r = new Random();
             do
             {
@@ -334,16 +334,16 @@ namespace Cyvino.Passer
                 {
                     id += chars[r.Next(0, chars.Length - 1)];
                 }
-                flag = false;
+                idInUse = false;
                 foreach (var ei in DefaultEngineDic.Values)
                 {
                     if (id.Equals(ei.Id))
                     {
-                        flag = true;
+                        idInUse = true;
                         break;
                     }
                 }
-                if (flag)
+                if (idInUse)
                 {
                     continue;
                 }
@@ -351,11 +351,11 @@ namespace Cyvino.Passer
                 {
                     if (id.Equals(ei.Id))
                     {
-                        flag = true;
+                        idInUse = true;
                         break;
                     }
                 }
-                if (flag)
+                if (idInUse)
                 {
                     continue;
                 }
@@ -363,11 +363,11 @@ namespace Cyvino.Passer
                 {
                     if (id.Equals(ei.Id))
                     {
-                        flag = true;
+                        idInUse = true;
                         break;
                     }
                 }
-            } while (flag);
+            } while (idInUse);
             return id;
         }
 
@@ -413,14 +413,13 @@ namespace Cyvino.Passer
             }
 
             EngineInfo engine = new EngineInfo();
-            XmlTextReader reader = null;
             // The lists are cleared before parsing. A failed read therefore leaves them partly
             // filled, not at their earlier contents.
             EngineList.Clear();
             EngineDic.Clear();
             try
             {
-                using (System.Xml.XmlTextReader r = reader = new System.Xml.XmlTextReader(path))
+                using (XmlTextReader reader = new XmlTextReader(path))
                 {
                     reader.XmlResolver = null;
                     while (reader.Read())
@@ -521,8 +520,7 @@ namespace Cyvino.Passer
         public static void WriteEngineList()
         {
             Version ver = Assembly.GetExecutingAssembly().GetName().Version;
-            XmlTextWriter writer = null;
-            using (System.Xml.XmlTextWriter w = writer = new XmlTextWriter(Program.EngineFileName, Encoding.UTF8))
+            using (XmlTextWriter writer = new XmlTextWriter(Program.EngineFileName, Encoding.UTF8))
             {
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
@@ -651,7 +649,7 @@ namespace Cyvino.Passer
             // 現在のウィンドウ
             IntPtr hWnd = Win32.GetForegroundWindow();
             Win32.RECT rect = new Win32.RECT();
-            // 現在のスレッド
+            // 前面のウィンドウのスレッド
             Win32.GUITHREADINFO threadinfo = new Win32.GUITHREADINFO();
 
             // スレッドからキャレット情報を取得
@@ -700,20 +698,20 @@ namespace Cyvino.Passer
             uint dummy = 0;
             // 目的のスレッド
             uint targetThreadId = Win32.GetWindowThreadProcessId(hWnd, ref dummy);
-            // 現在のスレッド
-            uint nowThreadId = Win32.GetWindowThreadProcessId(Win32.GetForegroundWindow(), ref dummy);
+            // 前面のウィンドウのスレッド
+            uint foregroundThreadId = Win32.GetWindowThreadProcessId(Win32.GetForegroundWindow(), ref dummy);
 
             // Input queues are attached only when the threads differ. This lets BringWindowToTop
             // act on a window owned by another thread.
-            if (targetThreadId == nowThreadId)
+            if (targetThreadId == foregroundThreadId)
             {
                 Win32.BringWindowToTop(hWnd);
             }
             else
             {
-                Win32.AttachThreadInput(targetThreadId, nowThreadId, true);
+                Win32.AttachThreadInput(targetThreadId, foregroundThreadId, true);
                 Win32.BringWindowToTop(hWnd);
-                Win32.AttachThreadInput(targetThreadId, nowThreadId, false);
+                Win32.AttachThreadInput(targetThreadId, foregroundThreadId, false);
             }
         }
         #endregion
@@ -728,7 +726,7 @@ namespace Cyvino.Passer
             string s = m.Groups[1].Value;
 
             // 正規表現を回避しない場合
-            if (m.Captures[0].Index == 0 || regexStr[m.Captures[0].Index - 1] != '$')
+            if (m.Captures[0].Index == 0 || replaceInput[m.Captures[0].Index - 1] != '$')
             {
                 // An unknown name such as "${Foo}" returns an empty string, so the token
                 // disappears from the output.
@@ -755,7 +753,7 @@ namespace Cyvino.Passer
                 }
             }
             // 正規表現を回避する
-            else if (m.Captures[0].Index == 0 || regexStr[m.Captures[0].Index - 1] == '$')
+            else if (m.Captures[0].Index == 0 || replaceInput[m.Captures[0].Index - 1] == '$')
             {
                 sb.Append(m.Value.Substring(1));
             }
@@ -798,7 +796,7 @@ namespace Cyvino.Passer
         {
             IntPtr hWnd = IntPtr.Zero;
             uint pid = 0;
-            // 現在のスレッド
+            // 前面のウィンドウのスレッド
             uint myThreadId = Win32.GetCurrentThreadId();
             // 目的のスレッド
             uint targetThreadId = Win32.GetWindowThreadProcessId(Win32.GetForegroundWindow(), ref pid);
@@ -837,7 +835,7 @@ namespace Cyvino.Passer
             IntPtr hWnd = GetTargetHWnd();
 
             // キーコードを変換する
-            regexStr = str;
+            replaceInput = str;
             str = regex.Replace(str, matchEvaluator);
 
             // 送信
@@ -856,21 +854,21 @@ namespace Cyvino.Passer
                 // 特殊キーコードが pass するので KeyCode に変換する
                 else if (c >> 12 == 0xA)
                 {
-                    // k is the action nibble: 1 = down, 2 = up, 3 = down followed by up.
-                    int k = (c >> 8) & 0x000F;
+                    // Action nibble: 1 = down, 2 = up, 3 = down followed by up.
+                    int action = (c >> 8) & 0x000F;
                     char key = (char)(c & 0x00FF);
                     bool extend = Program.IsExtendKey((Keycode)key);
-                    switch (k)
+                    switch (action)
                     {
                         case 1:
                         case 2:
                             input[0].type = Win32.INPUT_KEYBOARD;
                             input[0].ki.wVk = key;
                             input[0].ki.wScan = (ushort)Win32.MapVirtualKey(input[0].ki.wVk, 0);
-                            input[0].ki.dwFlags = (k == 1) ? 0 : Win32.KEYEVENTF_KEYUP;
+                            input[0].ki.dwFlags = (action == 1) ? 0 : Win32.KEYEVENTF_KEYUP;
                             // dwExtraInfo tags the injected events: 8 for a key down and 9 for a
                             // key up.
-                            input[0].ki.dwExtraInfo = (IntPtr)(((k == 1) ? 0 : 1) + 8);
+                            input[0].ki.dwExtraInfo = (IntPtr)(((action == 1) ? 0 : 1) + 8);
                             if (extend)
                             {
                                 input[0].ki.dwFlags |= Win32.KEYEVENTF_EXTENDEDKEY;
@@ -926,7 +924,7 @@ namespace Cyvino.Passer
                     buf[0] = c;
                     byte[] b = enc.GetBytes(buf);
                     // Other characters are converted to Shift_JIS. A one-byte character (half-width
-                    // katakana) is posted as one WM_CHAR; two bytes are posted as two WM_CHAR
+                    // katakana) is sent as one WM_CHAR; two bytes are sent as two WM_CHAR
                     // messages with the lead byte first.
                     if (b.Length == 1)
                     {
@@ -1248,7 +1246,7 @@ namespace Cyvino.Passer
             IconListBoxItem item = new IconListBoxItem();
             item.Name = ci.Name;
             item.Text = ci.Name;
-            item.Regex = Ime.GetRomaji(ci.Name.Substring(0, ci.Name.Length > 30 ? 30 : ci.Name.Length));
+            item.Romaji = Ime.GetRomaji(ci.Name.Substring(0, ci.Name.Length > 30 ? 30 : ci.Name.Length));
             // Type 0 gets the text icon and any other type gets the script icon.
             item.IconImage = (type == 0) ? Resources.IconSentence.ToBitmap() : Resources.IconScript.ToBitmap();
             item.ToolTipText = Util.CutText(str, 80, 20);
@@ -1416,8 +1414,7 @@ namespace Cyvino.Passer
 
                             if (HotKeyProcessDic.ContainsKey(hp.HotKey))
                             {
-                                List<HotKeyProcess> mLs = HotKeyProcessDic[hp.HotKey];
-                                mLs.Add(hp);
+                                HotKeyProcessDic[hp.HotKey].Add(hp);
                             }
                             else
                             {
@@ -1469,12 +1466,11 @@ namespace Cyvino.Passer
             }
 
             CommandInfo command = new CommandInfo();
-            XmlTextReader reader = null;
             CommandList.Clear();
             CommandDic.Clear();
             try
             {
-                using (System.Xml.XmlTextReader r = reader = new System.Xml.XmlTextReader(path))
+                using (XmlTextReader reader = new XmlTextReader(path))
                 {
                     reader.XmlResolver = null;
                     while (reader.Read())
@@ -1546,11 +1542,10 @@ namespace Cyvino.Passer
                 return false;
             }
 
-            XmlTextReader reader = null;
             CommandHistoryList.Clear();
             try
             {
-                using (System.Xml.XmlTextReader r = reader = new System.Xml.XmlTextReader(CommandHistoryFileName))
+                using (XmlTextReader reader = new XmlTextReader(CommandHistoryFileName))
                 {
                     reader.XmlResolver = null;
                     while (reader.Read())
@@ -1631,10 +1626,9 @@ namespace Cyvino.Passer
                 return true;
             }
             string id = null;
-            XmlTextReader reader = null;
             try
             {
-                using (System.Xml.XmlTextReader r = reader = new System.Xml.XmlTextReader(MacroFileName))
+                using (XmlTextReader reader = new XmlTextReader(MacroFileName))
                 {
                     reader.XmlResolver = null;
                     while (reader.Read())
@@ -1723,12 +1717,11 @@ namespace Cyvino.Passer
 
             SentenceInfo sentence = new SentenceInfo();
             IconListBoxItem item = new IconListBoxItem();
-            XmlTextReader reader = null;
             // group is set by the most recent Group element. Sentences are filed into that group.
             int group = -1;
             try
             {
-                using (System.Xml.XmlTextReader r = reader = new System.Xml.XmlTextReader(path))
+                using (XmlTextReader reader = new XmlTextReader(path))
                 {
                     reader.XmlResolver = null;
                     while (reader.Read())
@@ -1829,7 +1822,7 @@ namespace Cyvino.Passer
                             // Type must be 0, 1 or 2 to index SentenceIcons.
                             item.IconImage = SentenceIcons[sentence.Type].ToBitmap();
                             item.Data = sentence;
-                            item.Regex = Ime.GetRomaji(item.Name);
+                            item.Romaji = Ime.GetRomaji(item.Name);
                             // Macro tooltips show the macro's name, its argument ("なし" when empty)
                             // and its summary. A macro id missing from MacroDic leaves the tooltip
                             // empty. This needs ReadMacroList to have run first.
@@ -1876,8 +1869,7 @@ namespace Cyvino.Passer
         public static void WriteCommandList()
         {
             Version ver = Assembly.GetExecutingAssembly().GetName().Version;
-            XmlTextWriter writer = null;
-            using (System.Xml.XmlTextWriter w = writer = new XmlTextWriter(Program.CommandFileName, Encoding.UTF8))
+            using (XmlTextWriter writer = new XmlTextWriter(Program.CommandFileName, Encoding.UTF8))
             {
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
@@ -1930,8 +1922,7 @@ namespace Cyvino.Passer
         public static void WriteCommandHistoryList()
         {
             Version ver = Assembly.GetExecutingAssembly().GetName().Version;
-            XmlTextWriter writer = null;
-            using (System.Xml.XmlTextWriter w = writer = new XmlTextWriter(Program.CommandHistoryFileName, Encoding.UTF8))
+            using (XmlTextWriter writer = new XmlTextWriter(Program.CommandHistoryFileName, Encoding.UTF8))
             {
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
@@ -1967,8 +1958,7 @@ namespace Cyvino.Passer
         public static bool WriteMacroList()
         {
             Version ver = Assembly.GetExecutingAssembly().GetName().Version;
-            XmlTextWriter writer = null;
-            using (System.Xml.XmlTextWriter w = writer = new XmlTextWriter(Program.MacroFileName, Encoding.UTF8))
+            using (XmlTextWriter writer = new XmlTextWriter(Program.MacroFileName, Encoding.UTF8))
             {
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
@@ -2009,7 +1999,6 @@ namespace Cyvino.Passer
         public static bool WriteSentenceList()
         {
             Version ver = Assembly.GetExecutingAssembly().GetName().Version;
-            XmlTextWriter writer = null;
             string path;
             // Unlike the reader, this writes to the configured directory even if no file exists
             // there yet.
@@ -2026,7 +2015,7 @@ namespace Cyvino.Passer
             {
                 path = Program.SentenceFileName;
             }
-            using (System.Xml.XmlTextWriter w = writer = new XmlTextWriter(path, Encoding.UTF8))
+            using (XmlTextWriter writer = new XmlTextWriter(path, Encoding.UTF8))
             {
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
@@ -2149,7 +2138,7 @@ namespace Cyvino.Passer
                     string name = st.Substring(pos);
                     try
                     {
-                        childLen = Directory.GetFileSystemEntries(@dir, name + "*").Length;
+                        childLen = Directory.GetFileSystemEntries(dir, name + "*").Length;
                     }
                     catch
                     {
@@ -2186,8 +2175,8 @@ namespace Cyvino.Passer
                             try
                             {
                                 // 見付からなければ終了
-                                if (!Directory.Exists(@dir)
-                                    || Directory.GetFileSystemEntries(@dir, name + "*").Length == 0)
+                                if (!Directory.Exists(dir)
+                                    || Directory.GetFileSystemEntries(dir, name + "*").Length == 0)
                                 {
                                     break;
                                 }

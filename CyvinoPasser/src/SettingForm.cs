@@ -18,11 +18,8 @@ namespace Cyvino.Passer {
 	/// </summary>
 	public class SettingForm : Form {
 
-		// ドラッグ＆ドロップから起動するフォームを表示するメッセージ
-		private const int WM_SHOWTARGETFORM = 0x8120;
-
 		/// <summary>
-		/// Set by a drop handler just before it posts WM_SHOWTARGETFORM, and read and cleared in
+		/// Set by a drop handler just before it posts Program.WM_APP_SHOWFORM, and read and cleared in
 		/// WndProc.
 		/// </summary>
 		public Form TargetForm;
@@ -238,7 +235,7 @@ namespace Cyvino.Passer {
 				macroInfo.Item.Name = macroInfo.Macro.Id();
 				macroInfo.Item.Text = macroInfo.Macro.Name();
 				macroInfo.Item.IconImage = Properties.Resources.IconMacro.ToBitmap();
-				macroInfo.Item.Regex = Program.Ime.GetRomaji(macroInfo.Item.Text); //正则匹配罗马字化后的说明文字
+				macroInfo.Item.Romaji = Program.Ime.GetRomaji(macroInfo.Item.Text); //罗马字化后的说明文字
 				macroDicTmp.Add(key, macroInfo);
 				macro_iconListBox.Items.Add(macroInfo.Item);
 			}
@@ -314,7 +311,7 @@ namespace Cyvino.Passer {
 					iconListBoxItem.Text = key;
 					iconListBoxItem.IconImage = CommandDicTmp[key].ApplicationIcon.ToBitmap();
 					iconListBoxItem.Type = IconListBoxType.Listitem;
-					iconListBoxItem.Regex = Program.Ime.GetRomaji(key);
+					iconListBoxItem.Romaji = Program.Ime.GetRomaji(key);
 					command_iconListBox.Items.Add(iconListBoxItem);
 				}
 			} else {
@@ -331,7 +328,7 @@ namespace Cyvino.Passer {
 					iconListBoxItem.Text = key;
 					iconListBoxItem.IconImage = CommandDicTmp[key].ApplicationIcon.ToBitmap();
 					iconListBoxItem.Type = IconListBoxType.Listitem;
-					iconListBoxItem.Regex = Program.Ime.GetRomaji(key);
+					iconListBoxItem.Romaji = Program.Ime.GetRomaji(key);
 					this.command_iconListBox.Items.Add(iconListBoxItem);
 				}
 			}
@@ -366,7 +363,7 @@ namespace Cyvino.Passer {
 						iconListBoxItem.Text = key;
 						iconListBoxItem.IconImage = EngineDicTmp[key].IconImage;
 						iconListBoxItem.Type = IconListBoxType.Listitem;
-						iconListBoxItem.Regex = null; //不需要检索
+						iconListBoxItem.Romaji = null; //不需要检索
 						engine_iconListBox.Items.Add(iconListBoxItem);
 					}
 				}
@@ -397,7 +394,7 @@ namespace Cyvino.Passer {
 					iconListBoxItem.Text = key;
 					iconListBoxItem.IconImage = EngineDicTmp[key].IconImage;
 					iconListBoxItem.Type = IconListBoxType.Icon;
-					iconListBoxItem.Regex = Program.Ime.GetRomaji(key);
+					iconListBoxItem.Romaji = Program.Ime.GetRomaji(key);
 					this.engine_iconListBox.Items.Add(iconListBoxItem);
 				}
 			}
@@ -432,8 +429,7 @@ namespace Cyvino.Passer {
 			// working list order, so a drag reorder is what sets the saved order.
 			Program.CommandDic.Clear();
 			foreach(string key in commandListTmp) {
-				CommandInfo commandInfo = commandDicTmp[key];
-				Program.AddCommand(commandInfo);
+				Program.AddCommand(commandDicTmp[key]);
 			}
 		}
 
@@ -526,9 +522,9 @@ namespace Cyvino.Passer {
 			addCommandForm.SetSelectedFile(filePath);
 			this.TargetForm = addCommandForm;
 			// Opening the dialog is posted rather than shown here. The modal ShowDialog then runs
-			// after the drop event has returned, from WndProc on WM_SHOWTARGETFORM. TargetForm has
+			// after the drop event has returned, from WndProc on Program.WM_APP_SHOWFORM. TargetForm has
 			// to be set before the post.
-			Win32.PostMessage(this.Handle, WM_SHOWTARGETFORM, IntPtr.Zero, IntPtr.Zero);
+			Win32.PostMessage(this.Handle, Program.WM_APP_SHOWFORM, IntPtr.Zero, IntPtr.Zero);
 		}
 
 		/// <summary>
@@ -593,7 +589,7 @@ namespace Cyvino.Passer {
 		/// 快捷键文本框的值发生变化时
 		/// </summary>
 		private void hotKeyTextBox_TextChanged(object sender, EventArgs e) {
-			HotKeyTextBox[] hktbs = new HotKeyTextBox[]{
+			HotKeyTextBox[] hotKeyTextBoxes = new HotKeyTextBox[]{
 				hotKeyTextBox_Main,
 				hotKeyTextBox_Clip,
 				hotKeyTextBox_ClipPaste,
@@ -601,18 +597,18 @@ namespace Cyvino.Passer {
 				hotKeyTextBox_KeyRecord
 			};
 			checkHotKeyDic.Clear();
-			foreach(HotKeyTextBox hktb in hktbs) {
+			foreach(HotKeyTextBox box in hotKeyTextBoxes) {
 				// A code of 0 means no hotkey. Any number of boxes may be empty without counting
 				// as duplicates.
-				if(hktb.HotKeycode != 0) {
-					if(checkHotKeyDic.ContainsKey(hktb.HotKeycode)) {
+				if(box.HotKeycode != 0) {
+					if(checkHotKeyDic.ContainsKey(box.HotKeycode)) {
 						// On the first duplicate, OK is disabled and the error label is shown. It
 						// stays that way until a later change leaves all nonzero codes unique.
 						label_hotKeyError.Visible = true;
 						button_ok.Enabled = false;
 						return;
 					} else {
-						checkHotKeyDic.Add(hktb.HotKeycode, 0);
+						checkHotKeyDic.Add(box.HotKeycode, 0);
 					}
 				}
 			}
@@ -759,7 +755,7 @@ namespace Cyvino.Passer {
 					iconListBoxItem.IconImage = Program.SentenceIcons[SentenceGroupListTmp[radio][i].Type].ToBitmap(); //图标自定义
 					// Only the first 30 characters of the name are romanized for searching.
 					// Example: a 45 character name matches on characters 0 to 29.
-					iconListBoxItem.Regex = Program.Ime.GetRomaji(iconListBoxItem.Name.Substring(0, (iconListBoxItem.Name.Length > 30) ? 30 : iconListBoxItem.Name.Length));
+					iconListBoxItem.Romaji = Program.Ime.GetRomaji(iconListBoxItem.Name.Substring(0, (iconListBoxItem.Name.Length > 30) ? 30 : iconListBoxItem.Name.Length));
 					this.sentence_iconListBox.Items.Add(iconListBoxItem);
 				}
 			}
@@ -771,23 +767,23 @@ namespace Cyvino.Passer {
 		private void OpenEditSentenceForm() {
 			if(this.SentenceRadio == 0 || this.sentence_iconListBox.SelectedIndex < 0) return;
 			SentenceInfo sentenceInfo = SentenceGroupListTmp[this.SentenceRadio][this.sentence_iconListBox.SelectedIndex];
-			EditSentenceForm EditSentenceForm = new EditSentenceForm();
-			EditSentenceForm.Init();
-			EditSentenceForm.textBox_srcIndex.Text = this.sentence_iconListBox.SelectedIndex.ToString();
-			EditSentenceForm.textBox_srcGroup.Text = SentenceRadio.ToString();
-			EditSentenceForm.textBox_name.Text = sentenceInfo.Name;
-			EditSentenceForm.textBox_shortcut.HotKeycode = sentenceInfo.Shortcut;
-			EditSentenceForm.comboBox_type.SelectedIndex = sentenceInfo.Type;
+			EditSentenceForm editSentenceForm = new EditSentenceForm();
+			editSentenceForm.Init();
+			editSentenceForm.textBox_srcIndex.Text = this.sentence_iconListBox.SelectedIndex.ToString();
+			editSentenceForm.textBox_srcGroup.Text = SentenceRadio.ToString();
+			editSentenceForm.textBox_name.Text = sentenceInfo.Name;
+			editSentenceForm.textBox_shortcut.HotKeycode = sentenceInfo.Shortcut;
+			editSentenceForm.comboBox_type.SelectedIndex = sentenceInfo.Type;
 			// Type 2 is a macro. Value holds its arguments and Id keys Program.MacroDic. Other
 			// types put Value in the value box.
 			if(sentenceInfo.Type == 2) { //マクロの場合
 				IMacro macro = Program.MacroDic[sentenceInfo.Id].Macro;
-				EditSentenceForm.comboBox_macroName.Text = macro.Name();
-				EditSentenceForm.textBox_args.Text = sentenceInfo.Value;
+				editSentenceForm.comboBox_macroName.Text = macro.Name();
+				editSentenceForm.textBox_args.Text = sentenceInfo.Value;
 			} else {
-				EditSentenceForm.textBox_value.Text = sentenceInfo.Value;
+				editSentenceForm.textBox_value.Text = sentenceInfo.Value;
 			}
-			EditSentenceForm.ShowDialog();
+			editSentenceForm.ShowDialog();
 		}
 
 		#endregion 定型文
@@ -804,7 +800,7 @@ namespace Cyvino.Passer {
 		/// </summary>
 		protected override void WndProc(ref System.Windows.Forms.Message m) {
 			switch(m.Msg) {
-				case WM_SHOWTARGETFORM: // ドラッグ＆ドロップからの起動
+				case Program.WM_APP_SHOWFORM: // ドラッグ＆ドロップからの起動
 					// TargetForm is cleared after the dialog closes, so a second posted message
 					// with nothing pending does nothing.
 					if(this.TargetForm != null) {
@@ -1005,9 +1001,6 @@ namespace Cyvino.Passer {
 			// Drag元のデータ形式名を取得
 			if(!(e.Data.GetData(typeof(int)) is int src)) return;
 
-			//ドロップされたPointを取得
-			Point p = this.sentence_iconListBox.PointToClient(Control.MousePosition);
-
 			//ドロップされた位置のListBoxをの項目を取得
 			//ドロップされた時点で降順になっているので
 			int dst = sentence_iconListBox.TopIndex + sentence_iconListBox.DividePoint;
@@ -1050,8 +1043,7 @@ namespace Cyvino.Passer {
 		/// </summary>
 		private void sentence_iconListBox_MouseDown(object sender, MouseEventArgs e) {
 			// マウスのカーソル位置にあるItemのIndex(Indexがないときは-1)を渡す
-			int index = sentence_iconListBox.SelectedIndex;
-			if(index < 0) return;
+			if(sentence_iconListBox.SelectedIndex < 0) return;
 			this.sentence_iconListBox_SelectedIndexChanged(null, null);
 			// Drag状態なら範囲外のアイテムでもDropを受け付ける
 			if(e.Clicks > 1 && e.Button == MouseButtons.Left) { //double
@@ -1214,10 +1206,9 @@ namespace Cyvino.Passer {
 				return;
 			} else {
 				// カーソルとドラッグイメージを追従
-				Point p = Cursor.Position;
 				// Screen coordinates are shifted by the form's Left and Top, to match the offset
 				// given to ImageList_DragEnter.
-				Win32.ImageList_DragMove(p.X - Left, Cursor.Position.Y - Top);
+				Win32.ImageList_DragMove(Cursor.Position.X - Left, Cursor.Position.Y - Top);
 			}
 		}
 
@@ -1231,7 +1222,7 @@ namespace Cyvino.Passer {
 				AddCommandForm addCommandForm = new AddCommandForm();
 				addCommandForm.SetSelectedFile(path);
 				this.TargetForm = addCommandForm;
-				Win32.PostMessage(this.Handle, WM_SHOWTARGETFORM, IntPtr.Zero, IntPtr.Zero);
+				Win32.PostMessage(this.Handle, Program.WM_APP_SHOWFORM, IntPtr.Zero, IntPtr.Zero);
 				return;
 			}
 
@@ -1240,9 +1231,6 @@ namespace Cyvino.Passer {
 
 			// Drag元のデータ形式名を取得
 			if(!(e.Data.GetData(typeof(int)) is int src)) return;
-
-			//ドロップされたPointを取得
-			Point p = this.command_iconListBox.PointToClient(Control.MousePosition);
 
 			//ドロップされた位置のListBoxをの項目を取得
 			//ドロップされた時点で降順になっているので
@@ -1284,8 +1272,7 @@ namespace Cyvino.Passer {
 		/// </summary>
 		private void command_iconListBox_MouseDown(object sender, MouseEventArgs e) {
 			// マウスのカーソル位置にあるItemのIndex(Indexがないときは-1)を渡す
-			int index = command_iconListBox.SelectedIndex;
-			if(index < 0) return;
+			if(command_iconListBox.SelectedIndex < 0) return;
 			this.command_iconListBox_SelectedIndexChanged(null, null);
 			// Drag状態なら範囲外のアイテムでもDropを受け付ける
 			if(e.Clicks > 1 && e.Button == MouseButtons.Left) { //double
@@ -1334,8 +1321,7 @@ namespace Cyvino.Passer {
 				return;
 			} else {
 				// カーソルとドラッグイメージを追従
-				Point p = Cursor.Position;
-				Win32.ImageList_DragMove(p.X - Left, Cursor.Position.Y - Top);
+				Win32.ImageList_DragMove(Cursor.Position.X - Left, Cursor.Position.Y - Top);
 			}
 		}
 
@@ -1348,8 +1334,7 @@ namespace Cyvino.Passer {
 				return;
 			} else {
 				// カーソルとドラッグイメージを追従
-				Point p = Cursor.Position;
-				Win32.ImageList_DragMove(p.X - Left, Cursor.Position.Y - Top);
+				Win32.ImageList_DragMove(Cursor.Position.X - Left, Cursor.Position.Y - Top);
 			}
 		}
 
@@ -1360,9 +1345,6 @@ namespace Cyvino.Passer {
 
 			// Drag元のデータ形式名を取得
 			if(!(e.Data.GetData(typeof(int)) is int src)) return;
-
-			//ドロップされたPointを取得
-			Point p = this.engine_iconListBox.PointToClient(Control.MousePosition);
 
 			//ドロップされた位置のListBoxをの項目を取得
 			//ドロップされた時点で降順になっているので
@@ -1403,8 +1385,7 @@ namespace Cyvino.Passer {
 		/// </summary>
 		private void engine_iconListBox_MouseDown(object sender, MouseEventArgs e) {
 			// マウスのカーソル位置にあるItemのIndex(Indexがないときは-1)を渡す
-			int index = engine_iconListBox.SelectedIndex;
-			if(index < 0) return;
+			if(engine_iconListBox.SelectedIndex < 0) return;
 			this.engine_iconListBox_SelectedIndexChanged(null, null);
 			// Drag状態なら範囲外のアイテムでもDropを受け付ける
 			if(e.Clicks > 1 && e.Button == MouseButtons.Left) { //double
@@ -1478,7 +1459,7 @@ namespace Cyvino.Passer {
 			info.Name = "@" + info.Id;
 			info.Removed = true;
 			// The dictionary key is the engine Name. After the rename the entry has to be removed
-			// and added again under "@"+name, or later lookups by name will miss it.
+			// and added again under "@"+Id, or later lookups by name will miss it.
 			engineDicTmp.Remove(key);
 			EngineDicTmp.Add(info.Name, info); //キーが変更になっているため
 

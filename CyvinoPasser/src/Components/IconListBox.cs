@@ -328,7 +328,7 @@ namespace Cyvino.Components
 
 		/// <summary>
 		/// インクリメンタル検索
-		/// 入力した文字をそれまでの入力 (1 秒以上空くとリセット) に続け、ローマ字 (Regex) または Text が
+		/// 入力した文字をそれまでの入力 (1 秒以上空くとリセット) に続け、ローマ字 (Romaji) または Text が
 		/// それで始まる項目を選択中の項目から順に探して選択する。一致する項目が無い場合は選択を変えずに入力をリセットする
 		/// </summary>
 		/// <param name="c">入力した文字</param>
@@ -370,7 +370,7 @@ namespace Cyvino.Components
 			{
 				return false;
 			}
-			return (item.Regex != null && item.Regex.StartsWith(text, StringComparison.OrdinalIgnoreCase))
+			return (item.Romaji != null && item.Romaji.StartsWith(text, StringComparison.OrdinalIgnoreCase))
 				|| (item.Text != null && item.Text.StartsWith(text, StringComparison.OrdinalIgnoreCase));
 		}
 		#endregion

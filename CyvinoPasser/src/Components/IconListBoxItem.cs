@@ -31,7 +31,7 @@ namespace Cyvino.Components
 		/// <summary>
 		/// インクリメンタル検索に使うローマ字 (null の場合は Text で検索する)
 		/// </summary>
-		public string Regex { get; set; }
+		public string Romaji { get; set; }
 
 		/// <summary>
 		/// アイコン (16x16 で描画する)
