@@ -107,10 +107,9 @@ namespace Cyvino.Passer
 		public void RequestSetText(string text)
 		{
 			// このコントロールを保持するスレッドで実行する
-			SetTextDelegate setTextDelegate = new SetTextDelegate(SetText);
 			// Invoke blocks until SetText has run on the thread that owns the handle, so the
 			// handle must already exist.
-			Invoke(setTextDelegate, new object[] { text });
+			Invoke(new SetTextDelegate(SetText), new object[] { text });
 		}
 
 		/// <summary>
@@ -168,38 +167,38 @@ namespace Cyvino.Passer
 		/// <param name="y">y方向の変化量</param>
 		private void DoResize(int x, int y)
 		{
-			Point dragSpace = Location;
-			System.Drawing.Size dragSize = Size;
+			Point newLocation = Location;
+			System.Drawing.Size newSize = Size;
 
 			// cursorType follows the numeric keypad: 7 8 9 top, 4 6 sides, 1 2 3 bottom. A left
 			// edge moves by the pointer offset x and the width shrinks by the same amount, e.g. x
 			// = -10 moves left 10 and widens by 10.
 			if (cursorType == 1 || cursorType == 4 || cursorType == 7)
 			{
-				if (dragSize.Width - x < MinimumSize.Width)
+				if (newSize.Width - x < MinimumSize.Width)
 				{
 					// With no border the client width equals the form width, so this clamps to
 					// MinimumSize and keeps the right edge where it was.
-					dragSpace.X += ClientRectangle.Width - MinimumSize.Width;
-					dragSize.Width = MinimumSize.Width;
+					newLocation.X += ClientRectangle.Width - MinimumSize.Width;
+					newSize.Width = MinimumSize.Width;
 				}
 				else
 				{
-					dragSpace.X += x;
-					dragSize.Width -= x;
+					newLocation.X += x;
+					newSize.Width -= x;
 				}
 			}
 			if (cursorType == 7 || cursorType == 8 || cursorType == 9)
 			{
-				if (dragSize.Height - y < MinimumSize.Height)
+				if (newSize.Height - y < MinimumSize.Height)
 				{
-					dragSpace.Y += ClientRectangle.Height - MinimumSize.Height;
-					dragSize.Height = MinimumSize.Height;
+					newLocation.Y += ClientRectangle.Height - MinimumSize.Height;
+					newSize.Height = MinimumSize.Height;
 				}
 				else
 				{
-					dragSpace.Y += y;
-					dragSize.Height -= y;
+					newLocation.Y += y;
+					newSize.Height -= y;
 				}
 			}
 			if (cursorType == 3 || cursorType == 6 || cursorType == 9)
@@ -207,18 +206,18 @@ namespace Cyvino.Passer
 				// mousePoint holds the distance from the pointer to the right edge at press. Width
 				// 100 pressed at x 95 stores 5, and dragging to x 130 gives width 135.
 				int width = x + mousePoint.X;
-				if (width < MinimumSize.Width) dragSize.Width = MinimumSize.Width;
-				else dragSize.Width = width;
+				if (width < MinimumSize.Width) newSize.Width = MinimumSize.Width;
+				else newSize.Width = width;
 			}
 			if (cursorType == 1 || cursorType == 2 || cursorType == 3)
 			{
 				int height = y + mousePoint.Y;
-				if (height < MinimumSize.Height) dragSize.Height = MinimumSize.Height;
-				else dragSize.Height = height;
+				if (height < MinimumSize.Height) newSize.Height = MinimumSize.Height;
+				else newSize.Height = height;
 			}
 
-			Location = dragSpace;
-			Size = dragSize;
+			Location = newLocation;
+			Size = newSize;
 			Invalidate();
 		}
 
@@ -241,12 +240,12 @@ namespace Cyvino.Passer
 					cursorType = 7;
 					Cursor = Cursors.SizeNWSE;
 				}
-				else if (e.X >= Size.Width - 3 && e.Y <= 4)
+				else if (e.X >= Size.Width - 3 && e.Y <= CURSOR_CHANGE_RANGE)
 				{
 					cursorType = 9;
 					Cursor = Cursors.SizeNESW;
 				}
-				else if (e.X <= CURSOR_CHANGE_RANGE && e.Y >= Size.Height - 4)
+				else if (e.X <= CURSOR_CHANGE_RANGE && e.Y >= Size.Height - CURSOR_CHANGE_RANGE)
 				{
 					cursorType = 1;
 					Cursor = Cursors.SizeNESW;
@@ -256,22 +255,22 @@ namespace Cyvino.Passer
 					cursorType = 3;
 					Cursor = Cursors.SizeNWSE;
 				}
-				else if (e.Y <= 4)
+				else if (e.Y <= CURSOR_CHANGE_RANGE)
 				{
 					cursorType = 8;
 					Cursor = Cursors.SizeNS;
 				}
-				else if (e.Y >= Size.Height - 4)
+				else if (e.Y >= Size.Height - CURSOR_CHANGE_RANGE)
 				{
 					cursorType = 2;
 					Cursor = Cursors.SizeNS;
 				}
-				else if (e.X <= 4)
+				else if (e.X <= CURSOR_CHANGE_RANGE)
 				{
 					cursorType = 4;
 					Cursor = Cursors.SizeWE;
 				}
-				else if (e.X >= Size.Width - 4)
+				else if (e.X >= Size.Width - CURSOR_CHANGE_RANGE)
 				{
 					cursorType = 6;
 					Cursor = Cursors.SizeWE;
@@ -312,9 +311,9 @@ namespace Cyvino.Passer
 			{
 				// This is an application-defined message (WM_APP + 1) whose wParam carries a key
 				// message id. base.WndProc still runs after closing.
-				case 0x8001:
-					int key = m.WParam.ToInt32();
-					if (key == 0x0100 || key == 0x0104)							// WM_KEYDOWN / WM_SYSKEYDOWN
+				case Program.WM_APP_KHOOK:
+					int keyMessage = m.WParam.ToInt32();
+					if (keyMessage == (int)Win32.WMessages.WM_KEYDOWN || keyMessage == (int)Win32.WMessages.WM_SYSKEYDOWN)
 					{
 						DoVisibleChange(false);
 					}
@@ -347,9 +346,7 @@ namespace Cyvino.Passer
 		/// <param name="e">EventArgs</param>
 		private void PopupForm_SizeChanged(object sender, System.EventArgs e)
 		{
-			Point point;
-			Size size = this.Size;
-			point = new Point(size.Width / 2, this.Size.Height / 2);
+			Point point = new Point(this.Size.Width / 2, this.Size.Height / 2);
 			point.X -= (this.pictureBox_loading.Size.Width >> 1);
 			point.Y -= (this.pictureBox_loading.Size.Height >> 1);
 			this.pictureBox_loading.Location = point;

@@ -51,8 +51,8 @@ namespace Cyvino.Passer
         {
             // The chosen group is stored both in Program and in the settings, so the next popup
             // opens on the same group.
-            int sgp = Program.SentenceSelectedGroup = this.group;
-            Settings.Set("Passer.Sentence.SelectedGroup", sgp);
+            Program.SentenceSelectedGroup = this.group;
+            Settings.Set("Passer.Sentence.SelectedGroup", this.group);
             Program.HideToolTip();
             this.label_groupName.Text = Program.sentenceGroupName[group];
             // The list is rebuilt from the group on every call. An empty group leaves
@@ -82,9 +82,9 @@ namespace Cyvino.Passer
             // 先頭にグループ名
             this.label_groupName.Text = HotKeyTextBox.GetKeyText(processList[0].HotKey);
             this.iconListBox.Items.Clear();
-            foreach (HotKeyProcess si in processList)
+            foreach (HotKeyProcess process in processList)
             {
-                this.iconListBox.Items.Add(si.SentenceInfo.Item);
+                this.iconListBox.Items.Add(process.SentenceInfo.Item);
             }
             if (this.iconListBox.Items.Count > 0)
             {
@@ -294,42 +294,42 @@ namespace Cyvino.Passer
             // Only the low byte is the virtual-key code; the upper bits carry modifier flags.
             switch (code & 0xFF)
             {
-                case 0x09:  //TAB
-                case 0x0D:  //ENTER
-                case 0x1B:  //ESC
-                case 0x21:  //PageUp
-                case 0x22:  //PageDown
-                case 0x23:  //End
-                case 0x24:  //Home
-                case 0x26:  //↑
-                case 0x28:  //↓
+                case (int)Keys.Tab:
+                case (int)Keys.Enter:
+                case (int)Keys.Escape:
+                case (int)Keys.PageUp:
+                case (int)Keys.PageDown:
+                case (int)Keys.End:
+                case (int)Keys.Home:
+                case (int)Keys.Up:
+                case (int)Keys.Down:
                     return true;
                 // Arrows and digits switch groups, so they are taken only when the data is not
                 // fixed to a hotkey list.
-                case 0x25:  //←
-                case 0x27:  //→
-                case 0x30:  //[0]
-                case 0x31:  //[1]
-                case 0x32:  //[2]
-                case 0x33:  //[3]
-                case 0x34:  //[4]
-                case 0x35:  //[5]
-                case 0x36:  //[6]
-                case 0x37:  //[7]
-                case 0x38:  //[8]
-                case 0x39:  //[9]
-                case 0x60:  //テンキー[0]
-                case 0x61:  //テンキー[1]
-                case 0x62:  //テンキー[2]
-                case 0x63:  //テンキー[3]
-                case 0x64:  //テンキー[4]
-                case 0x65:  //テンキー[5]
-                case 0x66:  //テンキー[6]
-                case 0x67:  //テンキー[7]
-                case 0x68:  //テンキー[8]
-                case 0x69:  //テンキー[9]
+                case (int)Keys.Left:
+                case (int)Keys.Right:
+                case (int)Keys.D0:
+                case (int)Keys.D1:
+                case (int)Keys.D2:
+                case (int)Keys.D3:
+                case (int)Keys.D4:
+                case (int)Keys.D5:
+                case (int)Keys.D6:
+                case (int)Keys.D7:
+                case (int)Keys.D8:
+                case (int)Keys.D9:
+                case (int)Keys.NumPad0:  //テンキー[0]
+                case (int)Keys.NumPad1:  //テンキー[1]
+                case (int)Keys.NumPad2:  //テンキー[2]
+                case (int)Keys.NumPad3:  //テンキー[3]
+                case (int)Keys.NumPad4:  //テンキー[4]
+                case (int)Keys.NumPad5:  //テンキー[5]
+                case (int)Keys.NumPad6:  //テンキー[6]
+                case (int)Keys.NumPad7:  //テンキー[7]
+                case (int)Keys.NumPad8:  //テンキー[8]
+                case (int)Keys.NumPad9:  //テンキー[9]
                     return !this.fixData;
-                case 0x43:  //[C]のCtrlキーが押されていた場合
+                case (int)Keys.C:  //[C]のCtrlキーが押されていた場合
                     // C is taken only when one of the 0x3000 bits is set, which the note above
                     // ties to Ctrl.
                     if ((code & 0x3000) != 0)
@@ -343,9 +343,9 @@ namespace Cyvino.Passer
         }
         protected override void WndProc(ref Message m)
         {
-            int id, notifyCmd;
+            int scrollCode, thumbPos;
             Rectangle rect, r;
-            int y;
+            int listHeight;
 
             switch (m.Msg)
             {
@@ -356,9 +356,9 @@ namespace Cyvino.Passer
                 case (int)Win32.WMessages.WM_VSCROLL:
                     // Low word is the scroll code and high word the thumb position. The tooltip is
                     // redrawn so it follows the selected row.
-                    id = (int)m.WParam & 0xFFFF;
-                    notifyCmd = (int)m.WParam >> 16;
-                    switch (id)
+                    scrollCode = (int)m.WParam & 0xFFFF;
+                    thumbPos = (int)m.WParam >> 16;
+                    switch (scrollCode)
                     {
                         case SB_LINEUP:
                         case SB_LINEDOWN:
@@ -367,10 +367,10 @@ namespace Cyvino.Passer
                         case SB_THUMBTRACK:
                             // During thumb dragging the tooltip is redrawn only when the position
                             // actually changes.
-                            if (this.scrollPos != notifyCmd)
+                            if (this.scrollPos != thumbPos)
                             {
                                 this.iconListBox_SelectedIndexChanged(null, null);
-                                this.scrollPos = notifyCmd;
+                                this.scrollPos = thumbPos;
                             }
                             break;
                     }
@@ -382,18 +382,18 @@ namespace Cyvino.Passer
                     r = this.Bounds;
 
                     // The list height is rounded down to whole rows. For example, a 200px height
-                    // with an 18px label, a 10px frame and 18px rows gives 172 / 18 = 9 rows, so y
-                    // = 162.
-                    y = (rect.Height - rect.Y - this.label_groupName.Height - this.borderSize.Height) / this.iconListBox.ItemHeight * this.iconListBox.ItemHeight;
+                    // with an 18px label, a 10px frame and 18px rows gives 172 / 18 = 9 rows, so
+                    // listHeight = 162.
+                    listHeight = (rect.Height - rect.Y - this.label_groupName.Height - this.borderSize.Height) / this.iconListBox.ItemHeight * this.iconListBox.ItemHeight;
                     // If the top edge moved, the top is moved; otherwise the bottom is. The edge
                     // being dragged is the one that snaps.
                     if (rect.Y != r.Y)
                     {
-                        rect.Y = rect.Height - y - this.label_groupName.Height - this.borderSize.Height - 1;
+                        rect.Y = rect.Height - listHeight - this.label_groupName.Height - this.borderSize.Height - 1;
                     }
                     else
                     {
-                        rect.Height = rect.Y + y + this.label_groupName.Height + this.borderSize.Height + 1;
+                        rect.Height = rect.Y + listHeight + this.label_groupName.Height + this.borderSize.Height + 1;
                     }
                     // The height is clamped to MaximumSize by moving the bottom edge.
                     if (this.MaximumSize.Height < (rect.Height - rect.Y))
@@ -423,23 +423,21 @@ namespace Cyvino.Passer
                         // ショートカットキー[C]のCtrlキーが押されていた場合コピー
                         switch ((int)m.LParam & 0xFF)
                         {
-                            case 0x43:
-                                // 0xA2 and 0xA3 are the left and right Ctrl keys, so either one
-                                // counts as Ctrl held.
-                                if (KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1)
+                            case (int)Keys.C:
+                                if (KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1)
                                 {
                                     this.CopyText();
                                 }
                                 break;
-                            case 0x09:  //TAB
-                            case 0x0D:  //ENTER
+                            case (int)Keys.Tab:
+                            case (int)Keys.Enter:
                                 this.SendText();
                                 break;
                             // Ctrl plus a digit from 0 to 5 selects that group directly. The other
                             // digits are not handled in this switch.
                             case (int)Keys.NumPad0:
                             case (int)Keys.D0:
-                                if (KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1)
+                                if (KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1)
                                 {
                                     this.group = 0;
                                     this.SetData();
@@ -447,7 +445,7 @@ namespace Cyvino.Passer
                                 break;
                             case (int)Keys.NumPad1:
                             case (int)Keys.D1:
-                                if (KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1)
+                                if (KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1)
                                 {
                                     this.group = 1;
                                     this.SetData();
@@ -455,7 +453,7 @@ namespace Cyvino.Passer
                                 break;
                             case (int)Keys.NumPad2:
                             case (int)Keys.D2:
-                                if (KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1)
+                                if (KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1)
                                 {
                                     this.group = 2;
                                     this.SetData();
@@ -463,7 +461,7 @@ namespace Cyvino.Passer
                                 break;
                             case (int)Keys.NumPad3:
                             case (int)Keys.D3:
-                                if (KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1)
+                                if (KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1)
                                 {
                                     this.group = 3;
                                     this.SetData();
@@ -471,7 +469,7 @@ namespace Cyvino.Passer
                                 break;
                             case (int)Keys.NumPad4:
                             case (int)Keys.D4:
-                                if (KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1)
+                                if (KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1)
                                 {
                                     this.group = 4;
                                     this.SetData();
@@ -479,7 +477,7 @@ namespace Cyvino.Passer
                                 break;
                             case (int)Keys.NumPad5:
                             case (int)Keys.D5:
-                                if (KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1)
+                                if (KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1)
                                 {
                                     this.group = 5;
                                     this.SetData();
@@ -563,13 +561,13 @@ namespace Cyvino.Passer
                             case (int)Keys.Home:
                                 // Home and End act only with Ctrl held, and only when something is
                                 // selected.
-                                if ((KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1) && this.iconListBox.SelectedIndex >= 0)
+                                if ((KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1) && this.iconListBox.SelectedIndex >= 0)
                                 {
                                     this.iconListBox.SelectedIndex = 0;
                                 }
                                 break;
                             case (int)Keys.End:
-                                if ((KeyboardHook.KeyState[0xA2] == 1 || KeyboardHook.KeyState[0xA3] == 1))
+                                if ((KeyboardHook.KeyState[(int)Keycode.LControl] == 1 || KeyboardHook.KeyState[(int)Keycode.RControl] == 1))
                                 {
                                     if (this.iconListBox.SelectedIndex >= 0)
                                     {
@@ -616,8 +614,8 @@ namespace Cyvino.Passer
             Rectangle r = ilb.ClientRectangle;
             // The number of rows that fit in the list; no tooltip is shown for a selection
             // scrolled out of view.
-            int itemCount = r.Height / ilb.ItemHeight;
-            if (ilb.TopIndex > ilb.SelectedIndex || ilb.TopIndex + itemCount <= ilb.SelectedIndex)
+            int visibleRows = r.Height / ilb.ItemHeight;
+            if (ilb.TopIndex > ilb.SelectedIndex || ilb.TopIndex + visibleRows <= ilb.SelectedIndex)
             {
                 return;
             }
