@@ -275,15 +275,15 @@ namespace Cyvino.Passer
 
       // For example, "C:\Tools\my app.exe" gives "my app"; the space is replaced by an underscore
       // later.
-      string w = filename.Substring( pos + 1 );
-      if( w.LastIndexOf( '.' ) != -1 )
+      string name = filename.Substring( pos + 1 );
+      if( name.LastIndexOf( '.' ) != -1 )
       {
-        w = w.Substring( 0, w.LastIndexOf( '.' ) );
+        name = name.Substring( 0, name.LastIndexOf( '.' ) );
       }
-      return w;
+      return name;
     }
 
-    private string ExtraCommandPath( string filename )
+    private string ExtractCommandPath( string filename )
     {
       int pos = filename.LastIndexOfAny( new char[] { '\\', '/' } );
       if( pos == -1 ) pos = 0;
@@ -294,10 +294,8 @@ namespace Cyvino.Passer
 
     public void SetSelectedFile( string filename )
     {
-      IntPtr r = IntPtr.Zero;
       Win32.SHFILEINFO shfi = new Win32.SHFILEINFO();
-      shfi = new Win32.SHFILEINFO();
-      r = Win32.SHGetFileInfo( filename, 0, out shfi, Marshal.SizeOf( shfi )
+      IntPtr r = Win32.SHGetFileInfo( filename, 0, out shfi, Marshal.SizeOf( shfi )
                                             , (int)Win32.shgfiType.ATTRIBUTES | (int)Win32.shgfiType.TYPENAME );
       // SHGetFileInfo returns zero when it cannot read the file; the fields then keep their
       // previous values.
@@ -320,7 +318,7 @@ namespace Cyvino.Passer
           // A shortcut with no working folder falls back to the folder holding its target.
           if( this.textBox_path.Text.Length == 0 )
           {
-            this.textBox_path.Text = this.ExtraCommandPath( target );
+            this.textBox_path.Text = this.ExtractCommandPath( target );
           }
         }
       }
@@ -328,7 +326,7 @@ namespace Cyvino.Passer
       {
         this.textBox_command.Text = this.ExtractCommandName( filename );
         this.textBox_target.Text = filename;
-        this.textBox_path.Text = this.ExtraCommandPath( filename );
+        this.textBox_path.Text = this.ExtractCommandPath( filename );
       }
 
       // スペース置き換え
@@ -343,10 +341,10 @@ namespace Cyvino.Passer
         int i = 2;
         for( ; i < 256; ++i )
         {
-          string w = this.textBox_command.Text + i.ToString();
-          if( !Program.SettingForm.CommandDicTmp.ContainsKey( w ) )
+          string candidate = this.textBox_command.Text + i.ToString();
+          if( !Program.SettingForm.CommandDicTmp.ContainsKey( candidate ) )
           {
-            this.textBox_command.Text = w;
+            this.textBox_command.Text = candidate;
             break;
           }
         }
@@ -474,9 +472,7 @@ namespace Cyvino.Passer
       if( filenames == null || filenames.Length == 0 ) return;
 
       // 最初の1件以外は無視する
-      string filename = filenames[0];
-
-      this.SetSelectedFile( filename );
+      this.SetSelectedFile( filenames[0] );
     }
 
     private void AddCommandForm_VisibleChanged(object sender, EventArgs e)

@@ -163,11 +163,11 @@ namespace Cyvino.Passer {
 				return;
 			}
 
-			int t = url.IndexOf("//");
-			if (url.LastIndexOf('/') == t + 1) {
+			int schemeSlashes = url.IndexOf("//");
+			if (url.LastIndexOf('/') == schemeSlashes + 1) {
 				url = url + @"/favicon.ico";
 			} else {
-				url = url.Substring(0, url.IndexOf('/', t + 2)) + @"/favicon.ico";
+				url = url.Substring(0, url.IndexOf('/', schemeSlashes + 2)) + @"/favicon.ico";
 			}
 
 			WebClient wc = new WebClient();

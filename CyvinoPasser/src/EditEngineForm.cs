@@ -12,7 +12,7 @@ using Cyvino.Utils;
 namespace Cyvino.Passer {
 	public class EditEngineForm : System.Windows.Forms.Form {
 		private string id;
-		private string name;
+		private string originalName;
 		private int shortcut;
 		private bool iconChanged;
 
@@ -47,7 +47,7 @@ namespace Cyvino.Passer {
 
 		public void Init(EngineInfo info) {
 			this.id = info.Id;
-			this.name = info.Name;
+			this.originalName = info.Name;
 			this.shortcut = info.Shortcut;
 
 			this.textBox_name.Text = info.Name;
@@ -114,9 +114,9 @@ namespace Cyvino.Passer {
 				info.IconImage = this.button_icon.Image;
 			}
 
-			int pos = Program.SettingForm.EngineListTmp.IndexOf(name);
+			int pos = Program.SettingForm.EngineListTmp.IndexOf(originalName);
 			Program.SettingForm.EngineListTmp[pos] = this.textBox_name.Text;
-			Program.SettingForm.EngineDicTmp.Remove(this.name);
+			Program.SettingForm.EngineDicTmp.Remove(this.originalName);
 			Program.SettingForm.EngineDicTmp.Add(info.Name, info);
 			Program.SettingForm.ReadEngineList(true);
 			Program.SettingForm.RequestEngineListViewSelect(info.Name);
@@ -130,7 +130,7 @@ namespace Cyvino.Passer {
 				if (File.Exists(file)) {
 					try {
 						Win32.SHFILEINFO shinfo = new Win32.SHFILEINFO();
-						Win32.SHGetFileInfo(file, 0, ref shinfo, Marshal.SizeOf(shinfo), 0x101);
+						Win32.SHGetFileInfo(file, 0, ref shinfo, Marshal.SizeOf(shinfo), Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON);
 						System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(shinfo.hIcon);
 						this.button_icon.Image = icon.ToBitmap();
 						icon.Dispose();
@@ -143,7 +143,7 @@ namespace Cyvino.Passer {
 		}
 
 		private void textBox_name_TextChanged(object sender, System.EventArgs e) {
-			if (!name.Equals(textBox_name.Text) &&
+			if (!originalName.Equals(textBox_name.Text) &&
 				Program.SettingForm.EngineListTmp.Contains(textBox_name.Text)) {
 					label_engine_duplicate.Visible = true;
 					button_ok.Enabled = false;
@@ -163,12 +163,12 @@ namespace Cyvino.Passer {
 				MessageBox.Show("URLを正しく入力してください", "入力エラー", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
-			int idx = iconUrl.IndexOf("//");
-			int idx2 = iconUrl.LastIndexOf('/');
-			if (idx2 == idx + 1) {
+			int schemeSlashes = iconUrl.IndexOf("//");
+			int lastSlash = iconUrl.LastIndexOf('/');
+			if (lastSlash == schemeSlashes + 1) {
 				iconUrl = iconUrl + "/favicon.ico";
 			} else {
-				iconUrl = iconUrl.Substring(0, iconUrl.IndexOf('/',idx + 2)) + "/favicon.ico";
+				iconUrl = iconUrl.Substring(0, iconUrl.IndexOf('/',schemeSlashes + 2)) + "/favicon.ico";
 			}
 
 			WebClient wc = new WebClient();

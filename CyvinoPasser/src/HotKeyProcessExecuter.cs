@@ -241,8 +241,7 @@ namespace Cyvino.Passer
 		/// </summary>
 		private static void ExecMacro()
 		{
-			IMacro oMacro = Program.MacroDic[Process.Id].Macro;
-			MacroExecuter.ExecuteAsync(Process.HotKey, oMacro, Util.Split(Process.Value, ' ', '"'));
+			MacroExecuter.ExecuteAsync(Process.HotKey, Program.MacroDic[Process.Id].Macro, Util.Split(Process.Value, ' ', '"'));
 		}
 
 		/// <summary>
@@ -263,12 +262,12 @@ namespace Cyvino.Passer
 			{
 				Program.Status = ProgramStatus.Waiting;
 				// 記録データ通知メッセージ
-				Win32.PostMessage(Program.MainForm.Handle, 0x8107, (System.IntPtr)Process.HotKey, System.IntPtr.Zero);
+				Win32.PostMessage(Program.MainForm.Handle, Program.WM_APP_REC_END, (System.IntPtr)Process.HotKey, System.IntPtr.Zero);
 				Program.MainForm.notifyIcon1.Icon = Properties.Resources.App;
 				if (Program.Main_ShowBalloonWhileRecoding)
 				{
-					// WM_LBUTTONDOWN でバルーンを閉じる
-					Win32.PostMessage(Program.BallonWindowHandle, 0x0201, System.IntPtr.Zero, System.IntPtr.Zero);
+					// バルーンを閉じる
+					Win32.PostMessage(Program.BallonWindowHandle, (int)Win32.WMessages.WM_LBUTTONDOWN, System.IntPtr.Zero, System.IntPtr.Zero);
 					Program.BallonWindowHandle = System.IntPtr.Zero;
 					Program.MainForm.timer_keyRecoding.Enabled = false;
 				}
@@ -281,8 +280,7 @@ namespace Cyvino.Passer
 				oNotifyIcon.Icon = Properties.Resources.AppRec;
 				if (Program.Main_ShowBalloonWhileRecoding)
 				{
-					string oKeyString = HotKeyTextBox.GetKeyText(Process.HotKey);
-					oNotifyIcon.BalloonTipText = "停止キー: " + oKeyString;
+					oNotifyIcon.BalloonTipText = "停止キー: " + HotKeyTextBox.GetKeyText(Process.HotKey);
 					oNotifyIcon.ShowBalloonTip(int.MaxValue, oNotifyIcon.BalloonTipTitle, oNotifyIcon.BalloonTipText, ToolTipIcon.Info);
 					Win32.EnumWindows(new Win32.WndEnumProc(Program.MainForm.EnumWindowsProc), System.IntPtr.Zero);
 					Program.MainForm.timer_keyRecoding.Enabled = true;

@@ -76,9 +76,9 @@ namespace Cyvino.Passer
 
             while(index < RecordList.Count)
             {
-                KeyRecordInfo tmp = RecordList[index];
+                KeyRecordInfo info = RecordList[index];
 
-                switch(tmp.Message)
+                switch(info.Message)
                 {
                     case MSG_IME_STARTCOMPOSITION:
                         isIme = true;
@@ -93,10 +93,10 @@ namespace Cyvino.Passer
                         // together with the end marker.
                         if(RecordList.Count > index)
                         {
-                            tmp = RecordList[index];
+                            info = RecordList[index];
 
-                            if(tmp.Message == MSG_KEYUP
-                            && tmp.Keycode == (int)Keys.Enter)
+                            if(info.Message == MSG_KEYUP
+                            && info.Keycode == (int)Keys.Enter)
                             {
                                 RecordList.RemoveAt(index);
                             }
@@ -107,20 +107,20 @@ namespace Cyvino.Passer
                     default:
                         // Inside a composition only the IME result survives, and every other
                         // record is removed.
-                        if(isIme && tmp.Message != MSG_IME_RESULT)
+                        if(isIme && info.Message != MSG_IME_RESULT)
                         {
                             RecordList.RemoveAt(index);
                         }
 
-                        else if(tmp.Message == MSG_KEYDOWN
-                             && tmp.Keycode == (int)Keys.ProcessKey)
+                        else if(info.Message == MSG_KEYDOWN
+                             && info.Keycode == (int)Keys.ProcessKey)
                         {
                             RecordList.RemoveAt(index);
                         }
 
-                        else if(tmp.Message == MSG_KEYUP
-                             && (tmp.Keycode == 0xF3
-                              || tmp.Keycode == 0xF4))
+                        else if(info.Message == MSG_KEYUP
+                             && (info.Keycode == 0xF3
+                              || info.Keycode == 0xF4))
                         {
                             RecordList.RemoveAt(index);
                         }
@@ -224,7 +224,7 @@ namespace Cyvino.Passer
         /// <returns></returns>
         private bool Parse_3(int hotKey)
         {
-            int tmpKeycode = 0;
+            int heldShiftKeycode = 0;
 
             // 先頭の無駄な WIN/Ctrl/Alt を削除
             hotKey &= 0xFF00;
@@ -290,7 +290,7 @@ namespace Cyvino.Passer
                             else
                             {
                                 hotKey |= HotKeyTextBox.GetControlKeycode(info.Keycode);
-                                tmpKeycode = info.Keycode;
+                                heldShiftKeycode = info.Keycode;
                             }
                         }
                         break;
@@ -299,8 +299,8 @@ namespace Cyvino.Passer
                         if(info.Keycode == (int)Keys.LShiftKey
                         || info.Keycode == (int)Keys.RShiftKey)
                         {
-                            info.Keycode = tmpKeycode;
-                            tmpKeycode = 0;
+                            info.Keycode = heldShiftKeycode;
+                            heldShiftKeycode = 0;
                             hotKey = 0;
                         }
                         break;
@@ -408,13 +408,13 @@ namespace Cyvino.Passer
         /// <returns></returns>
         private bool Parse_4()
         {
-            int origLength = 0;
+            int index = 0;
             int hotKey = 0;
 
             // 押下中のキーを優先する
-            while(RecordList.Count > origLength)
+            while(RecordList.Count > index)
             {
-                KeyRecordInfo info = RecordList[origLength];
+                KeyRecordInfo info = RecordList[index];
 
                 if(info.Message == MSG_KEYUP
                 && HotKeyTextBox.IsControlKey(info.Keycode))
@@ -428,7 +428,7 @@ namespace Cyvino.Passer
                     // removed.
                     if((hotKey & HotKeyTextBox.GetControlKeycode(info.Keycode)) != 0)
                     {
-                        RecordList.RemoveAt(origLength);
+                        RecordList.RemoveAt(index);
                         continue;
                     }
 
@@ -436,15 +436,15 @@ namespace Cyvino.Passer
                     hotKey |= HotKeyTextBox.GetControlKeycode(info.Keycode);
                 }
 
-                origLength++;
+                index++;
             }
 
-            origLength = 0;
+            index = 0;
             hotKey = 0;
 
-            while(RecordList.Count > origLength)
+            while(RecordList.Count > index)
             {
-                KeyRecordInfo info = RecordList[origLength];
+                KeyRecordInfo info = RecordList[index];
 
                 if(info.Message == MSG_KEYUP)
                 {
@@ -452,7 +452,7 @@ namespace Cyvino.Passer
                     // record that is not a key-up resets it.
                     if(info.Keycode == hotKey)
                     {
-                        RecordList.RemoveAt(origLength);
+                        RecordList.RemoveAt(index);
                         continue;
                     }
 
@@ -464,7 +464,7 @@ namespace Cyvino.Passer
                     hotKey = 0;
                 }
 
-                origLength++;
+                index++;
             }
 
             return true;
@@ -475,12 +475,12 @@ namespace Cyvino.Passer
         /// </summary>
         private void Parse_5()
         {
-            int origLength = 0;
+            int index = 0;
             int hotKey = 0;
 
-            while(RecordList.Count > origLength)
+            while(RecordList.Count > index)
             {
-                KeyRecordInfo info = RecordList[origLength];
+                KeyRecordInfo info = RecordList[index];
 
                 switch(info.Message)
                 {
@@ -503,13 +503,13 @@ namespace Cyvino.Passer
                             info.Str = "${" + HotKeyTextBox.GetControlKeyText(info.Keycode) + "+}";
 
                             hotKey |= HotKeyTextBox.GetControlKeycode(info.Keycode);
-                            origLength++;
+                            index++;
                             continue;
                         }
 
-                        else if(RecordList.Count > origLength + 1)
+                        else if(RecordList.Count > index + 1)
                         {
-                            KeyRecordInfo next = RecordList[origLength + 1];
+                            KeyRecordInfo next = RecordList[index + 1];
 
                             // When a key-down is followed by its character, the key-down is
                             // removed and the character record carries the output. The index then
@@ -521,8 +521,8 @@ namespace Cyvino.Passer
                                     next.VkCode = 1;
                                     next.Str = "${Tab}";
 
-                                    RecordList.RemoveAt(origLength);
-                                    origLength++;
+                                    RecordList.RemoveAt(index);
+                                    index++;
 
                                     continue;
                                 }
@@ -532,8 +532,8 @@ namespace Cyvino.Passer
                                     next.VkCode = 1;
                                     next.Str = "${Enter}";
 
-                                    RecordList.RemoveAt(origLength);
-                                    origLength++;
+                                    RecordList.RemoveAt(index);
+                                    index++;
 
                                     continue;
                                 }
@@ -543,8 +543,8 @@ namespace Cyvino.Passer
                                     next.VkCode = 1;
                                     next.Str = "${BackSpace}";
 
-                                    RecordList.RemoveAt(origLength);
-                                    origLength++;
+                                    RecordList.RemoveAt(index);
+                                    index++;
 
                                     continue;
                                 }
@@ -554,8 +554,8 @@ namespace Cyvino.Passer
                                     next.VkCode = 1;
                                     next.Str = "${Space}";
 
-                                    RecordList.RemoveAt(origLength);
-                                    origLength++;
+                                    RecordList.RemoveAt(index);
+                                    index++;
 
                                     continue;
                                 }
@@ -565,8 +565,8 @@ namespace Cyvino.Passer
                                     next.VkCode = 1;
                                     next.Str = "${" + (char)(65 + next.Keycode - 1) + "}";
 
-                                    RecordList.RemoveAt(origLength);
-                                    origLength++;
+                                    RecordList.RemoveAt(index);
+                                    index++;
 
                                     continue;
                                 }
@@ -585,8 +585,8 @@ namespace Cyvino.Passer
 
                                 next.VkCode = 0;
 
-                                RecordList.RemoveAt(origLength);
-                                origLength++;
+                                RecordList.RemoveAt(index);
+                                index++;
 
                                 continue;
                             }
@@ -597,7 +597,7 @@ namespace Cyvino.Passer
                                 info.VkCode = 1;
                                 info.Str = "${" + ((Keycode)info.Keycode) + "}";
 
-                                origLength += 2;
+                                index += 2;
                                 continue;
                             }
                         }
@@ -622,7 +622,7 @@ namespace Cyvino.Passer
 
                             hotKey &= ~HotKeyTextBox.GetControlKeycode(info.Keycode) & 0xFFFF;
 
-                            origLength++;
+                            index++;
                             continue;
                         }
 
@@ -631,7 +631,7 @@ namespace Cyvino.Passer
                             info.VkCode = 1;
                             info.Str = string.Concat("${", (Keycode)info.Keycode, "}");
 
-                            origLength++;
+                            index++;
                             continue;
                         }
 
@@ -639,12 +639,12 @@ namespace Cyvino.Passer
 
                     // IME results are kept unchanged, and their Str is whatever was recorded.
                     case MSG_IME_RESULT:
-                        origLength++;
+                        index++;
                         continue;
                 }
 
                 // Any record that is not handled above reaches this line and is removed.
-                RecordList.RemoveAt(origLength);
+                RecordList.RemoveAt(index);
             }
         }
 
@@ -654,17 +654,17 @@ namespace Cyvino.Passer
         /// </summary>
         private void Parse_6()
         {
-            int origLength = 0;
+            int index = 0;
 
-            while(RecordList.Count > origLength)
+            while(RecordList.Count > index)
             {
-                if(RecordList[origLength].VkCode == 8)
+                if(RecordList[index].VkCode == 8)
                 {
-                    origLength = Parse_6_1(origLength);
+                    index = Parse_6_1(index);
                 }
                 else
                 {
-                    origLength++;
+                    index++;
                 }
             }
 
@@ -672,15 +672,15 @@ namespace Cyvino.Passer
         }
 
         /// <summary>
-        /// Starts at a modifier-down record at si and looks for its matching up (VkCode 9, same
+        /// Starts at a modifier-down record at start and looks for its matching up (VkCode 9, same
         /// key). Nested modifier-downs are handled recursively. If everything between the pair is
         /// text (VkCode 0) or a nested pair that was removed, both records are removed. Returns the
-        /// index to resume from, which is never below si.
+        /// index to resume from, which is never below start.
         /// </summary>
-        private int Parse_6_1(int si)
+        private int Parse_6_1(int start)
         {
-            int index = si + 1;
-            int key = RecordList[si].Keycode;
+            int index = start + 1;
+            int key = RecordList[start].Keycode;
             bool textinput = true;
 
             while(RecordList.Count > index)
@@ -723,15 +723,15 @@ namespace Cyvino.Passer
             else if(RecordList.Count > index)
             {
                 RecordList.RemoveAt(index);
-                RecordList.RemoveAt(si);
+                RecordList.RemoveAt(start);
                 // Two records were removed, so the index is moved back to point after the
                 // shortened range.
                 index -= 2;
             }
 
-            if(index < si)
+            if(index < start)
             {
-                return si;
+                return start;
             }
 
             return index;
@@ -743,13 +743,13 @@ namespace Cyvino.Passer
             // following step.
             for(int index = 0; RecordList.Count > index + 1; index++)
             {
-                KeyRecordInfo tmp = RecordList[index];
-                if(tmp.VkCode == 2)
+                KeyRecordInfo info = RecordList[index];
+                if(info.VkCode == 2)
                 {
-                    KeyRecordInfo tmp2 = RecordList[index + 1];
-                    if(tmp2.VkCode == 3 && tmp.Keycode == tmp2.Keycode)
+                    KeyRecordInfo next = RecordList[index + 1];
+                    if(next.VkCode == 3 && info.Keycode == next.Keycode)
                     {
-                        tmp.Str = string.Concat("${", (Keycode)tmp.Keycode, "}");
+                        info.Str = string.Concat("${", (Keycode)info.Keycode, "}");
                         RecordList.RemoveAt(index + 1);
                     }
                 }

@@ -14,12 +14,12 @@ namespace Cyvino.Passer {
         /// One fixed 1024-character buffer is shared by every getter. Each call overwrites it, and
         /// ToString hands back a separate string.
         /// </summary>
-        private StringBuilder targetPath = new StringBuilder(1024, 1024);
+        private StringBuilder buffer = new StringBuilder(1024, 1024);
         private IShellLinkW shellLinkW = (IShellLinkW)new ShellLinkObject();
 		
-		public ShellLink(string ShortCutFile) {
+		public ShellLink(string shortcutFile) {
             
-            ((IPersistFile)shellLinkW).Load(ShortCutFile, (uint)Win32.STGM_READ);
+            ((IPersistFile)shellLinkW).Load(shortcutFile, Win32.STGM_READ);
 			// 内部でリンク解決処理(外部リンク先がアクセスできない場合はネットワークドライブアクセス時間が必要)
 			// SLR_NO_UI | SLR_ANY_MATCH: リンク先が見つからなくてもダイアログは出さない
             shellLinkW.Resolve(IntPtr.Zero, 3u);
@@ -45,8 +45,8 @@ namespace Cyvino.Passer {
 			get {
 				// The call requires pfd, but its contents are never read.
 				Win32.WIN32_FIND_DATAW pfd = new Win32.WIN32_FIND_DATAW();
-                shellLinkW.GetPath(targetPath, targetPath.Capacity, ref pfd, (uint)Win32.SLGP_RAWPATH);
-				return (targetPath.ToString());
+                shellLinkW.GetPath(buffer, buffer.Capacity, ref pfd, Win32.SLGP_RAWPATH);
+				return (buffer.ToString());
 			}
 		}
 		/// <summary>
@@ -54,8 +54,8 @@ namespace Cyvino.Passer {
 		/// </summary>
 		public string WorkingDirectory {
 			get {
-                shellLinkW.GetWorkingDirectory(targetPath, targetPath.Capacity);
-				return (targetPath.ToString());
+                shellLinkW.GetWorkingDirectory(buffer, buffer.Capacity);
+				return (buffer.ToString());
 			}
 		}
 		/// <summary>
@@ -63,8 +63,8 @@ namespace Cyvino.Passer {
 		/// </summary>
 		public string Arguments {
 			get {
-                shellLinkW.GetArguments(targetPath, targetPath.Capacity);
-				return (targetPath.ToString());
+                shellLinkW.GetArguments(buffer, buffer.Capacity);
+				return (buffer.ToString());
 			}
 		}
 		/// <summary>
@@ -72,8 +72,8 @@ namespace Cyvino.Passer {
 		/// </summary>
 		public string Description {
 			get {
-                shellLinkW.GetDescription(targetPath, targetPath.Capacity);
-				return (targetPath.ToString());
+                shellLinkW.GetDescription(buffer, buffer.Capacity);
+				return (buffer.ToString());
 			}
 		}
 	}
