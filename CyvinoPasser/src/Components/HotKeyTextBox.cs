@@ -95,7 +95,7 @@ namespace Cyvino.Components
 		private void InputKey(int vk, int controlCode)
 		{
 			// BackSpace、Delete 単独で消去
-			if (controlCode == 0 && (vk == 0x08 || vk == 0x2E))
+			if (controlCode == 0 && (vk == (int)Keycode.BackSpace || vk == (int)Keycode.Delete))
 			{
 				this.HotKeycode = 0;
 				return;
@@ -144,13 +144,13 @@ namespace Cyvino.Components
 		{
 			switch (vk)
 			{
-				case 0x10: case 0xA0: return "Shift";
-				case 0xA1: return "RShift";
-				case 0x11: case 0xA2: return "Ctrl";
-				case 0xA3: return "RCtrl";
-				case 0x12: case 0xA4: return "Alt";
-				case 0xA5: return "RAlt";
-				case 0x5B: case 0x5C: return "Win";
+				case (int)Keycode.Shift: case (int)Keycode.LShift: return "Shift";
+				case (int)Keycode.RShift: return "RShift";
+				case (int)Keycode.Control: case (int)Keycode.LControl: return "Ctrl";
+				case (int)Keycode.RControl: return "RCtrl";
+				case (int)Keycode.Alt: case (int)Keycode.LAlt: return "Alt";
+				case (int)Keycode.RAlt: return "RAlt";
+				case (int)Keycode.LWin: case (int)Keycode.RWin: return "Win";
 			}
 			if (vk >= (int)Keycode.D0 && vk <= (int)Keycode.D9)
 			{
@@ -178,13 +178,13 @@ namespace Cyvino.Components
 		{
 			switch (vk)
 			{
-				case 0xA2: return LCONTROL;
-				case 0xA3: return RCONTROL;
-				case 0xA4: return LALT;
-				case 0xA5: return RALT;
-				case 0xA0: return LSHIFT;
-				case 0xA1: return RSHIFT;
-				case 0x5B: case 0x5C: return WIN;
+				case (int)Keycode.LControl: return LCONTROL;
+				case (int)Keycode.RControl: return RCONTROL;
+				case (int)Keycode.LAlt: return LALT;
+				case (int)Keycode.RAlt: return RALT;
+				case (int)Keycode.LShift: return LSHIFT;
+				case (int)Keycode.RShift: return RSHIFT;
+				case (int)Keycode.LWin: case (int)Keycode.RWin: return WIN;
 				default: return 0;
 			}
 		}

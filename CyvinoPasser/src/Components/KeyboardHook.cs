@@ -75,7 +75,7 @@ namespace Cyvino.Components
 		/// </summary>
 		public static void RecodingStop(int keycode)
 		{
-			int[] vks = { 0xA2, 0xA3, 0xA4, 0xA5, 0xA0, 0xA1 };
+			int[] vks = { (int)Keycode.LControl, (int)Keycode.RControl, (int)Keycode.LAlt, (int)Keycode.RAlt, (int)Keycode.LShift, (int)Keycode.RShift };
 			for (int i = 0; i < vks.Length; i++)
 			{
 				// 0x2000 LControl, 0x1000 RControl, 0x0800 LAlt, 0x0400 RAlt, 0x0200 LShift, 0x0100 RShift
@@ -93,13 +93,13 @@ namespace Cyvino.Components
 		public static int GetKeycode(int vk)
 		{
 			int code = vk & 0xFF;
-			if (KeyState[0xA2] == 1) code |= 0x2000;
-			if (KeyState[0xA3] == 1) code |= 0x1000;
-			if (KeyState[0xA4] == 1) code |= 0x0800;
-			if (KeyState[0xA5] == 1) code |= 0x0400;
-			if (KeyState[0xA0] == 1) code |= 0x0200;
-			if (KeyState[0xA1] == 1) code |= 0x0100;
-			if (KeyState[0x5B] == 1 || KeyState[0x5C] == 1) code |= 0xC000;
+			if (KeyState[(int)Keycode.LControl] == 1) code |= 0x2000;
+			if (KeyState[(int)Keycode.RControl] == 1) code |= 0x1000;
+			if (KeyState[(int)Keycode.LAlt] == 1) code |= 0x0800;
+			if (KeyState[(int)Keycode.RAlt] == 1) code |= 0x0400;
+			if (KeyState[(int)Keycode.LShift] == 1) code |= 0x0200;
+			if (KeyState[(int)Keycode.RShift] == 1) code |= 0x0100;
+			if (KeyState[(int)Keycode.LWin] == 1 || KeyState[(int)Keycode.RWin] == 1) code |= 0xC000;
 			return code;
 		}
 
@@ -113,9 +113,9 @@ namespace Cyvino.Components
 			{
 				state[i] = (byte)(KeyState[i] == 1 ? 0x80 : 0);
 			}
-			state[0x10] = (byte)(state[0xA0] | state[0xA1]);
-			state[0x11] = (byte)(state[0xA2] | state[0xA3]);
-			state[0x12] = (byte)(state[0xA4] | state[0xA5]);
+			state[(int)Keycode.Shift] = (byte)(state[(int)Keycode.LShift] | state[(int)Keycode.RShift]);
+			state[(int)Keycode.Control] = (byte)(state[(int)Keycode.LControl] | state[(int)Keycode.RControl]);
+			state[(int)Keycode.Alt] = (byte)(state[(int)Keycode.LAlt] | state[(int)Keycode.RAlt]);
 			StringBuilder sb = new StringBuilder(8);
 			if (Win32.ToUnicode((uint)vk, (uint)(lParam >> 16) & 0xFF, state, sb, 8, 0) == 1)
 			{

@@ -77,8 +77,7 @@ namespace Cyvino.Passer.Macro {
 						// Lets pending window messages run before the paste keystroke is sent.
 						Application.DoEvents();
 
-						int foregroundKeycode = Program.EnabledKeycode(keycode);
-						Program.SendMessage("${LControl+}${V}${LControl-}", foregroundKeycode);
+						Program.SendMessage("${LControl+}${V}${LControl-}", Program.EnabledKeycode(keycode));
 					}
 					Program.Status = ProgramStatus.Waiting;
 					break;

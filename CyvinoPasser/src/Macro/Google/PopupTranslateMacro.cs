@@ -135,19 +135,19 @@ namespace Cyvino.Passer.Macro.Google
 				req.ContentType = "application/x-www-form-urlencoded";
 
 				//非同期 Stream 書き込み開始
-				AsyncCallback cb = new AsyncCallback(WriteCallBack);
+				AsyncCallback writeCallback = new AsyncCallback(WriteCallBack);
 
 				// Stream 書き込みが完了するまで待機
-				req.BeginGetRequestStream(cb, req);	
+				req.BeginGetRequestStream(writeCallback, req);	
 				// Blocks the calling thread until WriteCallBack has written the body and set
 				// allDone.
 				allDone.WaitOne();
 
 				// 非同期 Stream読み込み開始
-				AsyncCallback cb2 = new AsyncCallback(ReadCallBack);
+				AsyncCallback readCallback = new AsyncCallback(ReadCallBack);
 
 				// Stream 読み込みが完了するまで待機
-				req.BeginGetResponse(cb2, req);				
+				req.BeginGetResponse(readCallback, req);				
 				// Resetting here re-arms allDone for the next call; the reset is not tied to the
 				// response, which arrives later through ReadCallBack.
 				allDone.Reset();
@@ -182,21 +182,21 @@ namespace Cyvino.Passer.Macro.Google
 				string strTag = "\"translatedText\"";
 				// The text is cut out by string search rather than parsed as JSON; if the tag is
 				// absent, an empty string is reported.
-				int idx1 = json.IndexOf(strTag);
+				int tagIndex = json.IndexOf(strTag);
 
-				if (idx1 != -1) {
+				if (tagIndex != -1) {
 
 					//先頭のタグを削除
-					idx1 += strTag.Length;
+					tagIndex += strTag.Length;
 
 					//翻訳文の先頭文字探索開始位置を取得
-					int idx2 = json.IndexOf('"', idx1);
+					int openQuote = json.IndexOf('"', tagIndex);
 
 					//翻訳文の終了文字を取得
-					int idx3 = json.IndexOf('"', idx2 + 1);
+					int closeQuote = json.IndexOf('"', openQuote + 1);
 
 					//翻訳文を取得
-					ret = json.Substring(idx2 + 1, idx3 - idx2 - 1);
+					ret = json.Substring(openQuote + 1, closeQuote - openQuote - 1);
 
 					//Unicode変換
 					ret = ret.Replace("\\u003d", "=").Replace("\\u0026", "&");

@@ -42,14 +42,14 @@ namespace Cyvino.Passer.Macro.Text
         }
         public string Description()
         {
-            StringBuilder line = new StringBuilder();
-            line.Append("引数：なし")
+            StringBuilder sb = new StringBuilder();
+            sb.Append("引数：なし")
                 .Append(Environment.NewLine)
                 .Append(Environment.NewLine)
                 .Append("クリップボード、または選択されたテキストの")
                 .Append(Environment.NewLine)
                 .Append("漢字の読みをポップアップで表示します");
-            return line.ToString();
+            return sb.ToString();
         }
         public bool Test()
         {

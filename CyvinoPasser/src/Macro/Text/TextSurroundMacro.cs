@@ -83,25 +83,25 @@ namespace Cyvino.Passer.Macro.Text
             // arguments after the second are ignored.
             if(null != args && args.Length > 0)
             {
-                // Combined marker length. With "<!--" and "-->" it is 7, so any line shorter than
-                // 7 cannot already hold both markers and is always wrapped.
-                int length = args[0].Length;
+                // With "<!--" and "-->" this is 7, so any line shorter than 7 cannot already hold
+                // both markers and is always wrapped.
+                int markerLength = args[0].Length;
 
                 if(args.Length > 1)
                 {
-                    length += args[1].Length;
+                    markerLength += args[1].Length;
                 }
 
                 // CR is removed first so CRLF, LF and mixed input all split the same way. Every
                 // line is written back with Environment.NewLine.
-                string[] strs = str.Replace("\r","").Split('\n');
-                for(int i = 0; i < strs.Length; i++)
+                string[] lines = str.Replace("\r","").Split('\n');
+                for(int i = 0; i < lines.Length; i++)
                 {
-                    string tmp = strs[i];
+                    string line = lines[i];
 
                     // An empty last piece means the input ended with a newline. It is kept as one
                     // newline and is never wrapped, so no marker pair is added to an empty line.
-                    if(i == strs.Length - 1 && string.IsNullOrEmpty(tmp))
+                    if(i == lines.Length - 1 && string.IsNullOrEmpty(line))
                     {
                         ret = ret.Append(Environment.NewLine);
                         break;
@@ -112,33 +112,33 @@ namespace Cyvino.Passer.Macro.Text
                         // With one argument, a line that already starts with the marker loses it,
                         // and any other line gains it. Running the macro twice gives back the
                         // original lines.
-                        if(tmp.StartsWith(args[0]))
+                        if(line.StartsWith(args[0]))
                         {
-                            ret = ret.Append(tmp.Substring(args[0].Length)).Append(Environment.NewLine);
+                            ret = ret.Append(line.Substring(args[0].Length)).Append(Environment.NewLine);
                         }
 
                         else
                         {
-                            ret = ret.Append(args[0]).Append(tmp).Append(Environment.NewLine);
+                            ret = ret.Append(args[0]).Append(line).Append(Environment.NewLine);
                         }
                     }
 
-                    else if(length > tmp.Length)
+                    else if(markerLength > line.Length)
                     {
-                        ret = ret.Append(args[0]).Append(tmp).Append(args[1]).Append(Environment.NewLine);
+                        ret = ret.Append(args[0]).Append(line).Append(args[1]).Append(Environment.NewLine);
                     }
 
-                    else if(tmp.StartsWith(args[0])
-                         && tmp.Substring(tmp.Length - args[1].Length).Equals(args[1]))
+                    else if(line.StartsWith(args[0])
+                         && line.Substring(line.Length - args[1].Length).Equals(args[1]))
                     {
                         // The middle part starts after the prefix and is the line length minus
                         // both marker lengths. For "<!--x-->", that is 8 - 7 = 1 character, "x".
-                        ret = ret.Append(tmp.Substring(args[0].Length, tmp.Length - length)).Append(Environment.NewLine);
+                        ret = ret.Append(line.Substring(args[0].Length, line.Length - markerLength)).Append(Environment.NewLine);
                     }
 
                     else
                     {
-                        ret = ret.Append(args[0]).Append(tmp).Append(args[1]).Append(Environment.NewLine);
+                        ret = ret.Append(args[0]).Append(line).Append(args[1]).Append(Environment.NewLine);
                     }
                 }
             }

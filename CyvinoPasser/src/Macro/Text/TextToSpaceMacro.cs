@@ -62,13 +62,13 @@ namespace Cyvino.Passer.Macro.Text
 			string buf = str.Replace("\r", "");
 
 			int lineLength = 0;
-			int c = 0;
+			int columnsToTabStop = 0;
 
 			foreach (string line in buf.Split('\n'))
 			{
 				lineLength = line.Length;
-				// c is the number of columns left to the next tab stop, reset for every line.
-				c = tabWidth;
+				// Reset for every line.
+				columnsToTabStop = tabWidth;
 
 				for (int i = 0; i < lineLength; i++)
 				{
@@ -79,21 +79,21 @@ namespace Cyvino.Passer.Macro.Text
 						//半角スペースが来ても特別な事はしない
 						sb.Append(' ');
 
-						c--;
-						if (c == 0)
+						columnsToTabStop--;
+						if (columnsToTabStop == 0)
 						{
-							c = tabWidth;
+							columnsToTabStop = tabWidth;
 						}
 					}
 					else if (currentChar == '\t')
 					{
 						// With width 4, a space then a tab yields four spaces, not five.
-						for(; c > 0; c--)
+						for(; columnsToTabStop > 0; columnsToTabStop--)
 						{
 							sb.Append(' ');
 						}
 
-						c = tabWidth;
+						columnsToTabStop = tabWidth;
 					}
 					else //処理終了
 					{
@@ -110,11 +110,11 @@ namespace Cyvino.Passer.Macro.Text
 
 			// Drops the final line break, so input "a\n" returns "a" and a line break. Split always
 			// gives at least one element, so there is always one line break to remove.
-			string packedStr = sb.Remove(sb.Length - System.Environment.NewLine.Length, System.Environment.NewLine.Length).ToString();
+			string result = sb.Remove(sb.Length - System.Environment.NewLine.Length, System.Environment.NewLine.Length).ToString();
 
 			if (this.macroCompleted != null)
 			{
-				this.macroCompleted(packedStr);
+				this.macroCompleted(result);
 			}
 		}
 
@@ -127,27 +127,27 @@ namespace Cyvino.Passer.Macro.Text
 		{
 			add
 			{
-				MacroEventHandler macroEventHandler = this.macroCompleted;
-				MacroEventHandler macroEventHandler2;
+				MacroEventHandler current = this.macroCompleted;
+				MacroEventHandler expected;
 				do
 				{
-					macroEventHandler2 = macroEventHandler;
-					MacroEventHandler value2 = (MacroEventHandler)System.Delegate.Combine(macroEventHandler2, value);
-					macroEventHandler = System.Threading.Interlocked.CompareExchange<MacroEventHandler>(ref this.macroCompleted, value2, macroEventHandler2);
+					expected = current;
+					MacroEventHandler updated = (MacroEventHandler)System.Delegate.Combine(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<MacroEventHandler>(ref this.macroCompleted, updated, expected);
 				}
-                while (macroEventHandler != macroEventHandler2);
+                while (current != expected);
 			}
 			remove
 			{
-				MacroEventHandler macroEventHandler = this.macroCompleted;
-				MacroEventHandler macroEventHandler2;
+				MacroEventHandler current = this.macroCompleted;
+				MacroEventHandler expected;
 				do
 				{
-					macroEventHandler2 = macroEventHandler;
-					MacroEventHandler value2 = (MacroEventHandler)System.Delegate.Remove(macroEventHandler2, value);
-					macroEventHandler = System.Threading.Interlocked.CompareExchange<MacroEventHandler>(ref this.macroCompleted, value2, macroEventHandler2);
+					expected = current;
+					MacroEventHandler updated = (MacroEventHandler)System.Delegate.Remove(expected, value);
+					current = System.Threading.Interlocked.CompareExchange<MacroEventHandler>(ref this.macroCompleted, updated, expected);
 				}
-                while (macroEventHandler != macroEventHandler2);
+                while (current != expected);
 			}
 		}
 		event MacroEventHandler IMacro.OnMacroCompleted

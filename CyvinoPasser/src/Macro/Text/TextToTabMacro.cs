@@ -87,35 +87,35 @@ namespace Cyvino.Passer.Macro.Text
 		/// </summary>
 		public void ExecuteAsync(string str, string[] args)
 		{
-			int oLen = 4;
-			int oSpc;
+			int tabWidth = 4;
+			int pendingSpaces;
 			System.Text.StringBuilder oBuild = new System.Text.StringBuilder();
 
 			if(args != null &&
 				args.Length > 0 &&
-				!int.TryParse(args[0], out oLen)) {
+				!int.TryParse(args[0], out tabWidth)) {
 				
-				oLen = 4;
+				tabWidth = 4;
 			}
 
 			foreach(string oLine in str.Replace("\r", "").Split('\n'))
 			{
 				int oStrLen = oLine.Length;
-				oSpc = 0;
+				pendingSpaces = 0;
 				for(int i = 0; i < oStrLen; i++) {
 					switch(oLine[i]) {
 						case ' ':
-							oSpc ++;
-							if(oSpc == oLen) {
+							pendingSpaces ++;
+							if(pendingSpaces == tabWidth) {
 								oBuild.Append("\t");
-								oSpc = 0;
+								pendingSpaces = 0;
 							}
 							break;
 
 						default:
-							while(oSpc > 0) {
+							while(pendingSpaces > 0) {
 								oBuild.Append(' ');
-								oSpc --;
+								pendingSpaces --;
 							}
 							oBuild.Append(oLine.Substring(i));
 							i = oStrLen;
@@ -123,8 +123,8 @@ namespace Cyvino.Passer.Macro.Text
 					}
 				}
 
-				// A line made only of spaces keeps the spaces left under oLen.
-				oBuild.Append(' ', oSpc);
+				// A line made only of spaces keeps the spaces left under tabWidth.
+				oBuild.Append(' ', pendingSpaces);
 				oBuild.Append(Environment.NewLine);
 			}
 
