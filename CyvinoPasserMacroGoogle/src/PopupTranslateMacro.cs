@@ -178,20 +178,20 @@ namespace Cyvino.Passer.Macro.Google
 
 
                 StreamReader sr = new StreamReader(res.GetResponseStream());
-                string resmsg = sr.ReadToEnd();
+                string json = sr.ReadToEnd();
                 sr.Close();
 
 
                 // Picks the value out of the JSON text by searching for the key and the next pair
                 // of quotes, with no JSON parser. An escaped quote inside the translation ends the
                 // value early. If the key is absent, buf stays empty and the handler receives "".
-                int p = resmsg.IndexOf("\"translatedText\"");
-                if (p != -1)
+                int tagIndex = json.IndexOf("\"translatedText\"");
+                if (tagIndex != -1)
                 {
-                    p += "\"translatedText\"".Length;
-                    int q = resmsg.IndexOf('"', p);
-                    int r = resmsg.IndexOf('"', q + 1);
-                    buf = resmsg.Substring(q + 1, r - q - 1);
+                    tagIndex += "\"translatedText\"".Length;
+                    int openQuote = json.IndexOf('"', tagIndex);
+                    int closeQuote = json.IndexOf('"', openQuote + 1);
+                    buf = json.Substring(openQuote + 1, closeQuote - openQuote - 1);
 
 
                     // Unicode補正

@@ -118,23 +118,23 @@ namespace Cyvino.Passer.Macro.Text
 			
 			// The arguments are joined with single spaces, so a format such as "yyyy/MM/dd HH:mm"
 			// passed as two arguments keeps its space.
-			var dtstr = "";
+			var format = "";
 			foreach (var arg in args) {
-				dtstr = dtstr + arg + " ";
+				format = format + arg + " ";
 			}
 			// This drops the trailing space from the join. args is known to be non-empty here, so
 			// the string is at least one character long.
-			dtstr = dtstr.Substring(0, dtstr.Length - 1);
+			format = format.Substring(0, format.Length - 1);
 			
-			var gy = dt.ToString("ggyy", culture);
+			var eraYear = dt.ToString("ggyy", culture);
 			// "ggyy" is swapped for literal era text first. Otherwise the format call below would
 			// render yy with the Gregorian calendar.
-			dtstr = dtstr.Replace("ggyy", gy);
+			format = format.Replace("ggyy", eraYear);
 			
 			if (this.macroCompletedEvent != null) {
 				// The format string comes from the user. A pattern with an invalid specifier makes
 				// ToString throw FormatException.
-				this.macroCompletedEvent(dt.ToString(dtstr));
+				this.macroCompletedEvent(dt.ToString(format));
 			}
 		}
 	}

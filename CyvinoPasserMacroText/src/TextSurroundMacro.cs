@@ -110,40 +110,40 @@ namespace Cyvino.Passer.Macro.Text
 			if (args != null && args.Length > 0) {
 				// The combined marker length decides whether a line is too short to be wrapped
 				// already. For example, "<!--" and "-->" give 7.
-				var firstlen = args[0].Length;
+				var markerLength = args[0].Length;
 				if (args.Length > 1) {
-					firstlen += args[1].Length;
+					markerLength += args[1].Length;
 				}
 				
 				// Carriage returns are dropped first, so CRLF and LF input both split into the
 				// same lines.
-				var strarr = str.Replace("\r", "").Split('\n');
-				var last = strarr.Length - 1;
-				string tmpstr;
-				for (var i = 0; i < strarr.Length; i++) {
-					tmpstr = strarr[i];
+				var lines = str.Replace("\r", "").Split('\n');
+				var last = lines.Length - 1;
+				string line;
+				for (var i = 0; i < lines.Length; i++) {
+					line = lines[i];
 					// An empty last element only means the text ended with a newline. It gets no
 					// markers and adds just the newline that is trimmed below.
-					if (i == last && string.IsNullOrEmpty(tmpstr)) {
+					if (i == last && string.IsNullOrEmpty(line)) {
 						sb = sb.Append(EOL);
 						break;
 					}
 					if (args.Length == 1) {
-						if (tmpstr.StartsWith(args[0])) {
-							sb = sb.Append(tmpstr.Substring(args[0].Length)).Append(EOL);
+						if (line.StartsWith(args[0])) {
+							sb = sb.Append(line.Substring(args[0].Length)).Append(EOL);
 						} else {
-							sb = sb.Append(args[0]).Append(tmpstr).Append(EOL);
+							sb = sb.Append(args[0]).Append(line).Append(EOL);
 						}
 					} else {
 						// 文字数不足
-						if (firstlen > tmpstr.Length) {
-							sb = sb.Append(args[0]).Append(tmpstr).Append(args[1]).Append(EOL);
-						} else if (tmpstr.StartsWith(args[0]) && tmpstr.Substring(tmpstr.Length - args[1].Length).Equals(args[1])) {
+						if (markerLength > line.Length) {
+							sb = sb.Append(args[0]).Append(line).Append(args[1]).Append(EOL);
+						} else if (line.StartsWith(args[0]) && line.Substring(line.Length - args[1].Length).Equals(args[1])) {
 							// This keeps only the middle of the line. For "<!--a-->" the result is
 							// a substring from 4 of length 8 - 7 = 1, which is "a".
-							sb = sb.Append(tmpstr.Substring(args[0].Length, tmpstr.Length - firstlen)).Append(EOL);
+							sb = sb.Append(line.Substring(args[0].Length, line.Length - markerLength)).Append(EOL);
 						} else {
-							sb = sb.Append(args[0]).Append(tmpstr).Append(args[1]).Append(EOL);
+							sb = sb.Append(args[0]).Append(line).Append(args[1]).Append(EOL);
 						}
 					}
 				}

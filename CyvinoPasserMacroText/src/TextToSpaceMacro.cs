@@ -100,37 +100,37 @@ namespace Cyvino.Passer.Macro.Text
 		{
 			// The tab width falls back to 4 when no argument is given or it does not parse. A
 			// parsed value is used as given.
-			var num = 4;
+			var tabWidth = 4;
 			var sb = new StringBuilder();
-			if (args != null && args.Length > 0 && !int.TryParse(args[0], out num)) {
-				num = 4;
+			if (args != null && args.Length > 0 && !int.TryParse(args[0], out tabWidth)) {
+				tabWidth = 4;
 			}
 			
 			// Only leading blanks are converted. The first character that is neither space nor tab
 			// copies the rest of the line unchanged.
-			foreach (var tmpstr in str.Replace("\r", "").Split('\n')) {
-				var len = tmpstr.Length;
-				// ctmp counts the columns left to the next tab stop. With num 4, leading " \t"
-				// gives one space plus three from the tab, for 4 columns in all.
-				var ctmp = num;
+			foreach (var line in str.Replace("\r", "").Split('\n')) {
+				var len = line.Length;
+				// With tabWidth 4, leading " \t" gives one space plus three from the tab, for 4
+				// columns in all.
+				var columnsToTabStop = tabWidth;
 				for (var i = 0; i < len; i++) {
-					var ch = tmpstr[i];
+					var ch = line[i];
 					if (ch == ' ') {
 						sb.Append(' ');
 						// Spaces advance the column too, so a later tab pads only to the next
-						// multiple of num.
-						ctmp--;
-						if (ctmp == 0) {
-							ctmp = num;
+						// multiple of tabWidth.
+						columnsToTabStop--;
+						if (columnsToTabStop == 0) {
+							columnsToTabStop = tabWidth;
 						}
 					} else if (ch == '\t') {
-						while (ctmp > 0) {
+						while (columnsToTabStop > 0) {
 							sb.Append(' ');
-							ctmp--;
+							columnsToTabStop--;
 						}
-						ctmp = num;
+						columnsToTabStop = tabWidth;
 					} else {
-						sb.Append(tmpstr.Substring(i));
+						sb.Append(line.Substring(i));
 						break;
 					}
 				}

@@ -99,42 +99,41 @@ namespace Cyvino.Passer.Macro.Text
 		public void ExecuteAsync(string str, string[] args)
 		{
 			// The tab width falls back to 4 when no argument is given or it does not parse.
-			var num = 4;
+			var tabWidth = 4;
 			var sb = new StringBuilder();
-			if (args != null && args.Length > 0 && !int.TryParse(args[0], out num)) {
-				num = 4;
+			if (args != null && args.Length > 0 && !int.TryParse(args[0], out tabWidth)) {
+				tabWidth = 4;
 			}
 			
-			foreach (var tmpstr in str.Replace("\r", "").Split('\n')) {
-				var len = tmpstr.Length;
-				// ctmp counts the spaces seen since the last tab was emitted. Each run of num
-				// spaces becomes one tab.
-				var ctmp = 0;
+			foreach (var line in str.Replace("\r", "").Split('\n')) {
+				var len = line.Length;
+				// Each run of tabWidth spaces becomes one tab.
+				var pendingSpaces = 0;
 				for (var i = 0; i < len; i++) {
-					var ch = tmpstr[i];
+					var ch = line[i];
 					if (ch == ' ') {
-						ctmp++;
-						// With num 4, a line starting with six spaces gives one tab and leaves two
-						// spaces pending. Those are written back as spaces at the first other
+						pendingSpaces++;
+						// With tabWidth 4, a line starting with six spaces gives one tab and leaves
+						// two spaces pending. Those are written back as spaces at the first other
 						// character.
-						if (ctmp == num) {
+						if (pendingSpaces == tabWidth) {
 							sb.Append("\t");
-							ctmp = 0;
+							pendingSpaces = 0;
 						}
 					} else {
 						// Leading tabs and other characters end the indentation scan. The pending
 						// spaces are flushed so the column is kept, and the rest of the line is
 						// copied unchanged.
-						while (ctmp > 0) {
+						while (pendingSpaces > 0) {
 							sb.Append(' ');
-							ctmp--;
+							pendingSpaces--;
 						}
-						sb.Append(tmpstr.Substring(i));
+						sb.Append(line.Substring(i));
 						break;
 					}
 				}
-				// A line made only of spaces keeps the spaces left under num.
-				sb.Append(' ', ctmp);
+				// A line made only of spaces keeps the spaces left under tabWidth.
+				sb.Append(' ', pendingSpaces);
 				sb.Append(Environment.NewLine);
 			}
 			
